@@ -1,0 +1,7 @@
+namespace GartaTec
+{
+    public partial class admininstallerlog
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl divData;
+    }
+}
