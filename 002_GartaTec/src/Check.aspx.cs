@@ -7,8 +7,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.IO;
 using System.Web.Hosting;
-using BattleNET;
-using BattleNET.Reporting;
 using Newtonsoft.Json.Linq;
 
 namespace GartaTec

@@ -410,7 +410,7 @@ namespace GartaTec
         {
           if (!LineRead.StartsWith(";"))
           {
-            NavBarFileContents = NavBarFileContents + LineRead + "<xqz456>";
+            NavBarFileContents = NavBarFileContents + LineRead + (char)0;
           }
         }
 

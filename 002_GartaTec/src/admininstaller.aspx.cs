@@ -13,7 +13,6 @@ using System.Security.Cryptography;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
-using RENVENIX;
 using WebSocketSharp;
 
 namespace GartaTec
