@@ -26,7 +26,7 @@ namespace GartaTec
             dbinterface _dbi = new dbinterface();
             // The count is wrapped in a derived table named tempTable. The scalar result is
             // written straight into the span's inner HTML.
-            spntktcnt.InnerHtml = _dbi.custom_query("select TicketCount from (select count(ID) as TicketCount from " + dbinterface._tickets_tablename + ") as tempTable").ToString(); //ticket count
+            spntktcnt.InnerHtml = _dbi.custom_query("select TicketCount from (select count(ticket_id) as TicketCount from " + dbinterface._tickets_tablename + ") as tempTable").ToString(); //ticket count
             populate_dropdown(ref _dbi);                                                                                                        //populate drop-downs
             _dbi.disconnect();                                                                                                                  //disconnect
             if (Session["adminnotick"] != null) { chkHidden.Checked = true; }                                                                   //if showing hidden tickets, check the box
@@ -62,11 +62,10 @@ namespace GartaTec
             ddlUsers.Items.Add(_var.no_selection);
             ddlGS.Items.Add(_var.no_selection);
             //populate tabel
-            string[] _s = (string[])_dbi.custom_multiquery("select " + dbinterface._s_pkColname + " from " + dbinterface._s_tableName + " where " + dbinterface._s_maintColname + "=0 order by " + dbinterface._s_snColname);
+            string[] _s = (string[])_dbi.custom_multiquery("select " + dbinterface._s_pkColname + "," + dbinterface._s_snColname + ",serverip,porta from " + dbinterface._s_tableName + " where " + dbinterface._s_maintColname + "=0 order by " + dbinterface._s_snColname);
             // Each row from custom_multiquery is flattened into four consecutive strings: the key
-            // at _l, the text passed to processVariables at _l+1, and the two values shown in
-            // brackets at _l+2 and _l+3. The loop steps by 4, so a row count that leaves a short
-            // tail would index past the array.
+            // at _l, the text passed to processVariables at _l+1, and the address and port shown in
+            // brackets at _l+2 and _l+3.
             int _i = 4;
             for (int _l = 0; _l <= _s.GetUpperBound(0); _l = _l + _i)
             {
