@@ -1,0 +1,79 @@
+using System;
+using System.IO;
+using System.Threading;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+    public class AdminTests
+    {
+        /// <summary>Runs a query on adminsql.aspx as the admin and gives its output.</summary>
+        public static string Sql(string query)
+        {
+            Browser admin = new Browser().SignIn("admin", "admin-pass").Get("adminsql.aspx");
+            admin.Click("Button1", admin.Name("TextBox1"), query);
+            int at = admin.Html.IndexOf("id=\"ctl00_ContentPlaceHolder1_sqlout\">");
+            return admin.Html.Substring(at, admin.Html.IndexOf("</div>", at) - at).Substring(38);
+        }
+
+        [Fact]
+        public void Maintenance_switch_on_and_off_persists()
+        {
+            Browser b = new Browser().SignIn("admin", "admin-pass");
+            b.Click("chkMaint", b.Name("chkMaint"), "on").Get("adminmenu.aspx");
+            Assert.Matches("type=\"checkbox\"[^>]*chkMaint\"[^>]*checked", b.Html);
+            b.Click("chkMaint", b.Name("chkMaint"), null).Get("adminmenu.aspx");
+            Assert.DoesNotMatch("type=\"checkbox\"[^>]*chkMaint\"[^>]*checked", b.Html);
+            Assert.Contains("Maintenance mode: turned off maintenance mode", Sql("SELECT message FROM log WHERE message LIKE 'Maintenance%' ORDER BY ID DESC LIMIT 1"));
+        }
+
+        [Fact]
+        public void Filter_choice_reloads_the_menu()
+        {
+            Browser b = new Browser().SignIn("admin", "admin-pass");
+            b.Click("ddlSdefs", b.Name("ddlSdefs"), "2");
+            Assert.EndsWith("/adminmenu.aspx", b.Url.AbsolutePath);
+            Assert.Single(System.Text.RegularExpressions.Regex.Matches(b.Html, "Backup host \\(ID# 2\\)"));
+        }
+
+        [Fact]
+        public void Incomplete_move_shows_its_message()
+        {
+            Browser b = new Browser().SignIn("admin", "admin-pass").Get("adminmove.aspx").Click("btnInstall");
+            Assert.Contains("Configuration options are incomplete, try again.", b.Html);
+        }
+
+        [Fact]
+        public void Complete_move_puts_the_server_on_the_new_definition_and_config()
+        {
+            string folder = Path.Combine(Programs.Root, "002_GartaTec/src/App_Data/servers/1");
+            File.Delete(Path.Combine(folder, "mods.cfg"));
+            Browser b = new Browser().SignIn("admin", "admin-pass").Get("adminmove.aspx");
+            b.Click("ddlServer", b.Name("ddlServer"), "1");
+            Assert.Contains("Backup host (ID# 2)", b.Html);
+            b.Click("ddlNewSDef", b.Name("ddlNewSDef"), "2");
+            Assert.Contains("Modded (ID# 2)", b.Html);
+            b.Click("btnInstall", b.Name("ddlCfg"), "2");
+            Assert.Contains("Installation has been launched.", b.Html);
+            string status = string.Empty;
+            for (int i = 0; i < 50 && status != "2<BR>"; i++) { Thread.Sleep(200); status = Sql("SELECT status FROM queue WHERE serverid=1 AND job=1 ORDER BY ID DESC LIMIT 1"); }
+            Assert.Equal("2<BR>", status);
+            Assert.Equal("2<BR>2<BR>", Sql("SELECT sdef, cfg FROM servers WHERE ID=1"));
+            Assert.True(File.Exists(Path.Combine(folder, "mods.cfg")));
+        }
+
+        [Fact]
+        public void Adminsql_shows_rows_errors_and_refuses_without_sql_rights()
+        {
+            Assert.Equal("admin<BR>player<BR>", Sql("SELECT username FROM users WHERE user_id <= 2 ORDER BY user_id"));
+            Assert.Contains("doesn&#39;t exist", Sql("SELECT * FROM nosuchtable"));
+            string salt = new GartaTec.Hashpw().CreateSalt();
+            Sql("INSERT INTO users (username, salt, hash, admin, sqlauth) VALUES ('auditor', '" + salt + "', '" + new GartaTec.Hashpw().GenerateHash("auditor-pass", salt) + "', 'Yes', '0')");
+            Browser auditor = new Browser().SignIn("auditor", "auditor-pass").Get("adminsql.aspx");
+            auditor.Click("Button1", auditor.Name("TextBox1"), "SELECT 1");
+            Assert.Contains("You have not been authorized to use this tool.", auditor.Html);
+        }
+    }
+}
