@@ -108,7 +108,7 @@ namespace GartaTec
             { tmpCatName = "<br>" + HttpContext.GetGlobalResourceObject("Tickets", "trouble_cat").ToString() + ": " + ddlTroubleCats.Text; }
             txtMsg.Text = HttpContext.GetGlobalResourceObject("Tickets", "player").ToString() + ": " + tmpPlayerNAME + " " + HttpContext.GetGlobalResourceObject("Tickets", "account").ToString() + " " + dt.ToString() + ")" + tmpCatName + "<br>" + HttpContext.GetGlobalResourceObject("Tickets", "tAbouts").ToString() + ": " + ddlServer.SelectedItem.Text + "<br>" + txtMsg.Text;
             //add the message to a new ticket
-            db.insert_data("tickets", new string[] { "playerCID", "subj", "server", "msg", "datetime" }, new string[] { Session["myCID"].ToString(), txtSubject.Text, "0", txtMsg.Text, tools.DateTimetoUnixTime(dt).ToString() });
+            db.insert_data("tickets", new string[] { "createdby", "subject", "server", "content", "timestamp", "opener" }, new string[] { Session["user_id"].ToString(), txtSubject.Text, "0", txtMsg.Text, tools.DateTimetoUnixTime(dt).ToString(), Session["myCID"].ToString() });
             //now send an email to support and admins
             string tmpEmails = db.custom_query("SELECT * FROM (SELECT myCID FROM characters WHERE access_level >= '0')characters INNER JOIN (SELECT email FROM accounts where isActive='true')accounts ON characters.myCID=accounts.email").ToString();
 

@@ -105,7 +105,7 @@ namespace GartaTec
         public string tiny_mce(string[] ids)
         {
             return "<script src=\"/js/tinymce/tinymce.min.js\"></script>\n<script type=\"text/javascript\">tinymce.init({ selector: '"
-                + string.Join(",", ids.Select(i => "#" + i).ToArray()) + "', license_key: 'gpl', promotion: false });</script>\n";
+                + string.Join(",", ids.Select(i => "#" + i).ToArray()) + "', promotion: false });</script>\n";
         }
 
         public bool mailer(ref dbinterface db, string from, string to, string cc, string subject, string body, ref string error)
@@ -127,7 +127,9 @@ namespace GartaTec
                 MailMessage msg = new MailMessage(from, to, subject, body) { IsBodyHtml = true };
                 if (cc != null) foreach (MailAddress a in cc) msg.CC.Add(a);
                 if (bcc != null) foreach (MailAddress a in bcc) msg.Bcc.Add(a);
-                new SmtpClient().Send(msg);
+                // Mono's SmtpClient does not apply Web.config's delivery method and pickup folder itself.
+                System.Net.Configuration.SmtpSection cfg = (System.Net.Configuration.SmtpSection)System.Configuration.ConfigurationManager.GetSection("system.net/mailSettings/smtp");
+                new SmtpClient { DeliveryMethod = cfg.DeliveryMethod, PickupDirectoryLocation = cfg.SpecifiedPickupDirectory.PickupDirectoryLocation }.Send(msg);
                 return true;
             }
             catch (Exception ex)

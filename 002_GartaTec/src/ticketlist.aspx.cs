@@ -27,7 +27,7 @@ namespace GartaTec
             foreach (string file in files)
             {
                 string fullname = System.IO.Path.GetFileName(file);
-                tempstr += fullname + ">" + fullname + "</a>" + "<br />";
+                tempstr += "<a href=\"textures/" + fullname + "\">" + fullname + "</a>" + "<br />";
             }
             divList.InnerHtml = tempstr;
         }
