@@ -9,15 +9,6 @@ namespace Tests
 {
     public class AdminTests
     {
-        /// <summary>Runs a query on adminsql.aspx as the admin and gives its output.</summary>
-        public static string Sql(string query)
-        {
-            Browser admin = new Browser().SignIn("admin", "admin-pass").Get("adminsql.aspx");
-            admin.Click("Button1", admin.Name("TextBox1"), query);
-            int at = admin.Html.IndexOf("id=\"ctl00_ContentPlaceHolder1_sqlout\">");
-            return admin.Html.Substring(at, admin.Html.IndexOf("</div>", at) - at).Substring(38);
-        }
-
         [Fact]
         public void Maintenance_switch_on_and_off_persists()
         {
@@ -26,7 +17,7 @@ namespace Tests
             Assert.Matches("type=\"checkbox\"[^>]*chkMaint\"[^>]*checked", b.Html);
             b.Click("chkMaint", b.Name("chkMaint"), null).Get("adminmenu.aspx");
             Assert.DoesNotMatch("type=\"checkbox\"[^>]*chkMaint\"[^>]*checked", b.Html);
-            Assert.Contains("Maintenance mode: turned off maintenance mode", Sql("SELECT message FROM log WHERE message LIKE 'Maintenance%' ORDER BY ID DESC LIMIT 1"));
+            Assert.Contains("Maintenance mode: turned off maintenance mode", Browser.Sql("SELECT message FROM log WHERE message LIKE 'Maintenance%' ORDER BY ID DESC LIMIT 1"));
         }
 
         [Fact]
@@ -58,19 +49,18 @@ namespace Tests
             b.Click("btnInstall", b.Name("ddlCfg"), "2");
             Assert.Contains("Installation has been launched.", b.Html);
             string status = string.Empty;
-            for (int i = 0; i < 50 && status != "2<BR>"; i++) { Thread.Sleep(200); status = Sql("SELECT status FROM queue WHERE serverid=1 AND job=1 ORDER BY ID DESC LIMIT 1"); }
+            for (int i = 0; i < 50 && status != "2<BR>"; i++) { Thread.Sleep(200); status = Browser.Sql("SELECT status FROM queue WHERE serverid=1 AND job=1 ORDER BY ID DESC LIMIT 1"); }
             Assert.Equal("2<BR>", status);
-            Assert.Equal("2<BR>2<BR>", Sql("SELECT sdef, cfg FROM servers WHERE ID=1"));
+            Assert.Equal("2<BR>2<BR>", Browser.Sql("SELECT sdef, cfg FROM servers WHERE ID=1"));
             Assert.True(File.Exists(Path.Combine(folder, "mods.cfg")));
         }
 
         [Fact]
         public void Adminsql_shows_rows_errors_and_refuses_without_sql_rights()
         {
-            Assert.Equal("admin<BR>player<BR>", Sql("SELECT username FROM users WHERE user_id <= 2 ORDER BY user_id"));
-            Assert.Contains("doesn&#39;t exist", Sql("SELECT * FROM nosuchtable"));
-            string salt = new GartaTec.Hashpw().CreateSalt();
-            Sql("INSERT INTO users (username, salt, hash, admin, sqlauth) VALUES ('auditor', '" + salt + "', '" + new GartaTec.Hashpw().GenerateHash("auditor-pass", salt) + "', 'Yes', '0')");
+            Assert.Equal("admin<BR>player<BR>", Browser.Sql("SELECT username FROM users WHERE user_id <= 2 ORDER BY user_id"));
+            Assert.Contains("doesn&#39;t exist", Browser.Sql("SELECT * FROM nosuchtable"));
+            Browser.CreateUser("auditor", "auditor-pass", "Yes", "0");
             Browser auditor = new Browser().SignIn("auditor", "auditor-pass").Get("adminsql.aspx");
             auditor.Click("Button1", auditor.Name("TextBox1"), "SELECT 1");
             Assert.Contains("You have not been authorized to use this tool.", auditor.Html);

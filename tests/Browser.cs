@@ -81,6 +81,22 @@ namespace Tests
             return Get("Default.aspx").Click("btnLogin", Name("txtUser"), user, Name("txtPassword"), password, Name("txtCode"), code);
         }
 
+        /// <summary>Runs a query on adminsql.aspx as the admin and gives its output.</summary>
+        public static string Sql(string query)
+        {
+            Browser admin = new Browser().SignIn("admin", "admin-pass").Get("adminsql.aspx");
+            admin.Click("Button1", admin.Name("TextBox1"), query);
+            int at = admin.Html.IndexOf("id=\"ctl00_ContentPlaceHolder1_sqlout\">");
+            return admin.Html.Substring(at, admin.Html.IndexOf("</div>", at) - at).Substring(38);
+        }
+
+        /// <summary>Adds a user through adminsql.aspx, its password hashed as the panel does.</summary>
+        public static void CreateUser(string name, string password, string admin, string sqlauth)
+        {
+            string salt = new GartaTec.Hashpw().CreateSalt();
+            Sql("INSERT INTO users (username, salt, hash, admin, sqlauth) VALUES ('" + name + "', '" + salt + "', '" + new GartaTec.Hashpw().GenerateHash(password, salt) + "', '" + admin + "', '" + sqlauth + "')");
+        }
+
         private static string Attr(string tag, string attr)
         {
             Match m = Regex.Match(tag, "\\s" + attr + "=\"([^\"]*)\"");
