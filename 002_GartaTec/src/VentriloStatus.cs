@@ -46,12 +46,14 @@ namespace GartaTec
         }
 
         /// <summary>
-        /// Case-insensitive prefix match on "key=". On a match res gets the rest of src untrimmed;
-        /// otherwise res keeps its old value. Example: "Name=Lobby" with key "NAME" gives "Lobby".
+        /// Case-insensitive prefix match on "key=" or "key: " (the CHANNEL and CLIENT lines). On a
+        /// match res gets the rest of src untrimmed; otherwise res keeps its old value. Example:
+        /// "Name=Lobby" with key "NAME" gives "Lobby".
         /// </summary>
         public bool StrKey(string src, string key, ref string res)
         {
             key += "=";
+            if (src.ToLower().StartsWith(key.ToLower().Replace("=", ": "))) src = key + src.Substring(key.Length + 1);
             if (!src.ToLower().StartsWith(key.ToLower()))
                 return false;
             res = src.Substring(key.Length);
@@ -101,9 +103,8 @@ namespace GartaTec
         }
 
         /// <summary>
-        /// Splits at the first sep but skips just one character after it, so with ": " the value
-        /// keeps a leading space: "A: B" gives "A" and " B". With no sep, d1 is the whole src and
-        /// d2 is left unchanged.
+        /// Splits at the first sep and skips one character after it: "A=B" with "=" gives "A" and
+        /// "B". With no sep, d1 is the whole src and d2 is left unchanged.
         /// </summary>
         public void StrSplit(string src, string sep, ref string d1, ref string d2)
         {
@@ -180,15 +181,15 @@ namespace GartaTec
                 return 0;
             if (this.StrKey(str, "VOICECODEC", ref res))
             {
-                // Only the description is decoded. Without ", " the description keeps its previous
+                // Only the description is decoded. Without "," the description keeps its previous
                 // value.
-                this.StrSplit(res, ", ", ref this.m_voicecodec_code, ref this.m_voicecodec_desc);
+                this.StrSplit(res, ",", ref this.m_voicecodec_code, ref this.m_voicecodec_desc);
                 this.m_voicecodec_desc = this.StrDecode(ref this.m_voicecodec_desc);
                 return 0;
             }
             if (this.StrKey(str, "VOICEFORMAT", ref res))
             {
-                this.StrSplit(res, ", ", ref this.m_voiceformat_code, ref this.m_voiceformat_desc);
+                this.StrSplit(res, ",", ref this.m_voiceformat_code, ref this.m_voiceformat_desc);
                 this.m_voiceformat_desc = this.StrDecode(ref this.m_voiceformat_desc);
                 return 0;
             }
@@ -405,7 +406,7 @@ namespace GartaTec
                 {
                     string d1 = string.Empty;
                     string d2 = string.Empty;
-                    ventrilo.StrSplit(strArray[index], ": ", ref d1, ref d2);
+                    ventrilo.StrSplit(strArray[index], "=", ref d1, ref d2);
                     string upper = d1.ToUpper();
                     if (upper == "CID")
                         this.m_cid = d2;
@@ -451,7 +452,7 @@ namespace GartaTec
                 {
                     string d1 = string.Empty;
                     string d2 = string.Empty;
-                    ventrilo.StrSplit(strArray[index], ": ", ref d1, ref d2);
+                    ventrilo.StrSplit(strArray[index], "=", ref d1, ref d2);
                     string upper = d1.ToUpper();
                     if (upper == "UID")
                         this.m_uid = d2;
