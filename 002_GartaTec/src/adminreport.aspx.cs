@@ -196,7 +196,7 @@ namespace GartaTec
                 string qquery = "SELECT ID, time, serverid, userid, job, arg1, arg2, status, result FROM queue ORDER BY ID DESC";
                 if (ddlReport.SelectedIndex == 7)
                 {
-                    qquery = "SELECT ID, word, searchcount, IP FROM top10 ORDER BY ID DESC;";
+                    qquery = "SELECT ID, 0, word, searchcount, 0, IP, '', -1, '' FROM top10 ORDER BY ID DESC;";
                 }
                 if (ddlReport.SelectedIndex == 8)
                 {
@@ -277,7 +277,7 @@ namespace GartaTec
                     string h = t.processVariables(getdet[7], ref db, to);
 
                     string u = t.processVariables(getdet[8], ref db, to);
-                    DateTime tlastrun = t.UnixTimeToDateTime(getdet[14]);
+                    DateTime tlastrun = t.UnixTimeToDateTime(getdet[12]);
                     DateTime tinstime = t.UnixTimeToDateTime(getdet[13]);
                     bool warn = false;
                     if (getdet[1] == "1" && getdet[12] != "0" && !getdet[4].Contains(to))
