@@ -37,7 +37,7 @@ namespace Tests
             Assert.Equal("Raid Team", stat.m_channellist[1].m_name);
             Assert.Equal("1", stat.m_channellist[1].m_pid);
             Assert.Equal("2", stat.m_clientlist[0].m_cid);
-            Assert.Equal("Games\\Lobby\\Raid Team", "Games\\" + stat.ChannelPathName(1));
+            Assert.Equal("Lobby\\Raid Team", stat.ChannelPathName(1));
 
             stat.VentriloDisplayEX1(ref stat, stat.m_name, "0", 0);
             string html = stat.disp;
