@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using TwoFactorAuthNet;
@@ -32,10 +33,10 @@ namespace GartaTec
         /// Checks the user's password (and two-factor code when the user has a secret). Returns the
         /// user's row as column name = value, or null. api.ashx checks sign-ins through it too.
         /// </summary>
-        public static System.Collections.Generic.Dictionary<string, string> CheckLogin(ref dbinterface db, string username, string password, string code)
+        public static Dictionary<string, string> CheckLogin(ref dbinterface db, string username, string password, string code)
         {
             string[] cols = { "user_id", "username", "salt", "hash", "admin", "email", "timezone", "access_level", "sqlauth", "2facode" };
-            System.Collections.Generic.Dictionary<string, string> row = new System.Collections.Generic.Dictionary<string, string>();
+            Dictionary<string, string> row = new Dictionary<string, string>();
             foreach (string c in cols)
                 row[c] = db.get_data(dbinterface._userTable_name, c, dbinterface._userTable_usernameColname, username ?? string.Empty);
             if (row["salt"] == string.Empty || !new Hashpw().AreEqual(password ?? string.Empty, row["hash"], row["salt"]))
@@ -48,7 +49,7 @@ namespace GartaTec
         protected void btnLogin_Click(object sender, EventArgs e)
         {
             dbinterface db = new dbinterface();
-            System.Collections.Generic.Dictionary<string, string> row = CheckLogin(ref db, txtUser.Text, txtPassword.Text, txtCode.Text);
+            Dictionary<string, string> row = CheckLogin(ref db, txtUser.Text, txtPassword.Text, txtCode.Text);
             Tools tools = new Tools();
             if (row == null)
             {
