@@ -35,6 +35,25 @@ namespace Tests
         }
 
         [Fact]
+        public void Non_admin_sent_to_login_folder_can_sign_out_and_in_there()
+        {
+            Browser b = new Browser().SignIn("player", "player-pass").Get("adminmenu.aspx");
+            Assert.EndsWith("/login/", b.Url.AbsolutePath);
+            b.Click("btnLogout");
+            Assert.Contains("txtPassword", b.Html);
+            b.Get("login/").Click("btnLogin", b.Name("txtUser"), "player", b.Name("txtPassword"), "player-pass");
+            Assert.EndsWith("/usermenu.aspx", b.Url.AbsolutePath);
+        }
+
+        [Fact]
+        public void Non_admin_at_adminsql_gets_the_sign_in_page()
+        {
+            Browser b = new Browser().SignIn("player", "player-pass").Get("adminsql.aspx");
+            Assert.Equal(200, b.Status);
+            Assert.Contains("txtPassword", b.Click("btnLogout").Get("usermenu.aspx").Html);
+        }
+
+        [Fact]
         public void Nav_bar_shows_admin_entries_only_to_the_admin()
         {
             Browser admin = new Browser().SignIn("admin", "admin-pass").Get("usermenu.aspx");
