@@ -1,3 +1,4 @@
+using System.Diagnostics;
 using Xunit;
 
 namespace Tests
@@ -39,6 +40,28 @@ namespace Tests
                 server.WaitForExit();
             }
             Assert.DoesNotContain("2 : Beta", Report("Unassigned Services"));
+        }
+
+        [Fact]
+        public void Services_info_shows_a_running_server_and_the_children_of_its_process_id()
+        {
+            using (var server = Programs.Start("001_fakeserver", "fakeserver.exe"))
+            {
+                server.StandardOutput.ReadLine();
+                Browser.Sql("UPDATE servers SET pid=" + server.Id + ", mapaths='" + Process.GetCurrentProcess().Id + "' WHERE ID=1");
+                try
+                {
+                    string html = Report("Check All Shutdown Services");
+                    Assert.Contains("All Services Info", html);
+                    Assert.Contains("1 : alpha</h4>", html);
+                    Assert.Matches("<div class='col-lg-4'>[^<]*\\b" + server.Id + " ", html);
+                }
+                finally
+                {
+                    server.Kill();
+                    Browser.Sql("UPDATE servers SET pid=0, mapaths='0' WHERE ID=1");
+                }
+            }
         }
 
         [Fact]

@@ -178,7 +178,7 @@ namespace GartaTec
         public List<string> getChildrenWrapper(ref dbinterface db, uint pid, int serverid, string server)
         {
             List<string> children = new List<string>();
-            foreach (string dir in Directory.GetDirectories("/proc"))
+            foreach (string dir in Directory.GetDirectories("/proc").Where(d => Path.GetFileName(d).All(char.IsDigit)))
             {
                 try
                 {
