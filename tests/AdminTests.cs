@@ -56,6 +56,17 @@ namespace Tests
         }
 
         [Fact]
+        public void Failed_launch_shows_in_the_error_style()
+        {
+            Browser b = new Browser().SignIn("admin", "admin-pass").Get("adminmove.aspx");
+            b.Click("ddlServer", b.Name("ddlServer"), "2").Click("ddlNewSDef", b.Name("ddlNewSDef"), "2");
+            Browser.Sql("UPDATE servers SET ID=99 WHERE ID=2");
+            try { b.Click("btnInstall", b.Name("ddlCfg"), "2"); }
+            finally { Browser.Sql("UPDATE servers SET ID=2 WHERE ID=99"); }
+            Assert.Contains("class=\"ErrorContainer\">Failed to launch installer.", b.Html);
+        }
+
+        [Fact]
         public void Adminsql_shows_rows_errors_and_refuses_without_sql_rights()
         {
             Assert.Equal("admin<BR>player<BR>", Browser.Sql("SELECT username FROM users WHERE user_id <= 2 ORDER BY user_id"));

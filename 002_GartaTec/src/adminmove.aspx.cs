@@ -101,9 +101,7 @@ namespace GartaTec
             string[] _s = (string[])_dbi.custom_multiquery("select "+ dbinterface._s_ftpUsernameColname + "," + dbinterface._s_ftpPasswordColname + ",maxplayers,UserID from " + dbinterface._s_tableName+ " where " + dbinterface._s_pkColname + "=" + _serverpk);
             try { _outcome = _installer.installerWithThread(_s_def, ddlCfg.SelectedValue, _s[3], _s[2], false, false,_host, false, System.Convert.ToInt32(_s_pk), Application["maxprocesses"].ToString(), System.Convert.ToInt32(ddlFolder.SelectedValue), true); }
             catch (Exception ear) { _tools.Log(ref _dbi, "Failed to initialize installer: " + ear.Message+ear.StackTrace, string.Empty, string.Empty); }
-            // Both branches pass iserror true, so success and failure messages both use the
-            // SuccessContainer style.
-            if (_outcome) { doStatus(true, false, "Installation has been launched."); } else { doStatus(true, false, "Failed to launch installer. " + _newdrive); }
+            if (_outcome) { doStatus(true, false, "Installation has been launched."); } else { doStatus(false, true, "Failed to launch installer. " + _newdrive); }
             _dbi.disconnect();
         }
 
