@@ -20,6 +20,8 @@ namespace Tests
             Assert.Equal("server password: hunter2", des.Decrypt64(sealedText));
             byte[] data = { 0, 1, 2, 250, 255, 7, 8, 9, 10 };
             Assert.Equal(data, des.Decrypt(des.encrypt(data)));
+            Assert.Equal("Grüße, señor", des.Decrypt64(des.Encrypt64("Grüße, señor")));
+            Assert.Equal("Grüße, señor", des.Decrypt(des.Encrypt64("Grüße, señor")));
         }
 
         [Fact]

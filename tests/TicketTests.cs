@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -33,6 +34,9 @@ namespace Tests
             admin.Post("__EVENTTARGET", row.Groups[2].Value.Replace('_', '$'));
             Assert.Contains("It lags since noon.", admin.Html);
             Assert.Contains("player@localhost", admin.Html);
+            string mail = File.ReadAllText(new DirectoryInfo(MailFolder).GetFiles().OrderBy(f => f.LastWriteTimeUtc).Last().FullName);
+            Assert.Contains("To: support@localhost", mail);
+            Assert.Contains("Subject: New support ticket #" + row.Groups[1].Value + ")", mail);
 
             string ticketFolder = Path.Combine(Programs.Root, "002_GartaTec/src/App_Data/ticket");
             admin.Click("btnDel");

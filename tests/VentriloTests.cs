@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Text;
+using System.Threading.Tasks;
 using GartaTec;
 using Xunit;
 
@@ -45,6 +47,19 @@ namespace Tests
             Assert.True(html.IndexOf("Ann") < lobby, html);
             Assert.True(lobby < raid && raid < bob && bob < afk, html);
             Assert.Equal(4, html.Split(new[] { "<table>" }, StringSplitOptions.None).Length - 1);
+        }
+
+        [Fact]
+        public void Reply_larger_than_the_pipe_buffer_is_read_whole()
+        {
+            StringBuilder reply = new StringBuilder("NAME=Big\nCHANNELCOUNT=2000\n");
+            for (int i = 1; i <= 2000; i++) reply.Append("CHANNEL: CID=" + i + ",PID=0,PROT=0,NAME=Channel%20" + i + ",COMM=\n");
+            File.WriteAllText(Path.Combine(folder, "big.example.status"), reply.ToString());
+            VentriloStatus stat = new VentriloStatus();
+            Task<int> request = Task.Run(() => stat.Request("big.example", "", "2", "", folder));
+            Assert.True(request.Wait(30000), "Request did not return");
+            Assert.Equal(0, request.Result);
+            Assert.Equal("Channel 2000", stat.m_channellist[1999].m_name);
         }
 
         [Fact]

@@ -190,18 +190,22 @@ namespace GartaTec
 
 			dbinterface db= new dbinterface();
 
-            // The session value must exist, or ToString throws before the insert.
-            db.insert_data(av.nj(1752597662), new string[3] { av.nj(1752597862), av.nj(1752603231), av.nj(1752597865) }, new string[3] { Session[av.nj(1752597883)].ToString(), TextBox1.Text, uco.currentUnixTime().ToString() });
-            // The new item's id is read back through a separate query on the same connection,
-            // right after the insert.
-            string fillid = db.custom_query(av.nj(1752597824)).ToString();
+            string fillid;
+            try
+            {
+                // The session value must exist, or ToString throws before the insert.
+                db.insert_data(av.nj(1752597662), new string[3] { av.nj(1752597862), av.nj(1752603231), av.nj(1752597865) }, new string[3] { Session[av.nj(1752597883)].ToString(), TextBox1.Text, uco.currentUnixTime().ToString() });
+                // The new item's id is read back through a separate query on the same connection,
+                // right after the insert.
+                fillid = db.custom_query(av.nj(1752597824)).ToString();
 			
 
-			// The list is rebuilt first so that the new id exists in it when it is selected below.
-			fillnews();
+				// The list is rebuilt first so that the new id exists in it when it is selected below.
+				fillnews();
 
-			fillnews(ref db,  fillid);
-			db.disconnect();
+				fillnews(ref db,  fillid);
+            }
+            finally { db.disconnect(); }
 			TextBox1.Text =string.Empty;
 	
 			// If the id is not found, IndexOf returns -1, which clears the selection.
@@ -225,20 +229,23 @@ namespace GartaTec
 			
 			dbinterface db = new dbinterface();
 
-            db.update_data(av.nj(1752597662), av.nj(1752597738), txtSubject.Text, av.nj(1752597731), ddlNews.SelectedValue);
-            db.update_data(av.nj(1752597662), av.nj(1752598154), txtMessage.Text, av.nj(1752597731), ddlNews.SelectedValue);
+            try
+            {
+                db.update_data(av.nj(1752597662), av.nj(1752597738), txtSubject.Text, av.nj(1752597731), ddlNews.SelectedValue);
+                db.update_data(av.nj(1752597662), av.nj(1752598154), txtMessage.Text, av.nj(1752597731), ddlNews.SelectedValue);
 
-            // The single & evaluates both sides. The Application entry is therefore always read,
-            // and a missing entry throws even when the database setting does not match.
-            if ((db.get_data(av.nj(1752597706), av.nj(1752597725), av.nj(1752597546), av.nj(1752598168)) == av.nj(1752598261)) & (Application[av.nj(1752598266)].ToString() == av.nj(1752598261)))
-			{
+                // The single & evaluates both sides. The Application entry is therefore always read,
+                // and a missing entry throws even when the database setting does not match.
+                if ((db.get_data(av.nj(1752597706), av.nj(1752597725), av.nj(1752597546), av.nj(1752598168)) == av.nj(1752598261)) & (Application[av.nj(1752598266)].ToString() == av.nj(1752598261)))
+				{
 		 
-				// The file is republished only when both flags equal the same configured value.
-				fillnews(ref db);
+					// The file is republished only when both flags equal the same configured value.
+					fillnews(ref db);
 
-			}
+				}
+            }
+            finally { db.disconnect(); }
 			
-			db.disconnect();
 
             // The cached entry is dropped so that the next read picks up the changed news.
             Cache.Remove(av.nj(1752598219));
@@ -287,38 +294,41 @@ namespace GartaTec
 			dbinterface db = new dbinterface();
         
 			
-			System.Net.Mail.MailAddressCollection co = new System.Net.Mail.MailAddressCollection();
+            try
+            {
+				System.Net.Mail.MailAddressCollection co = new System.Net.Mail.MailAddressCollection();
 			
-            string strCruncher = Application[av.nj(1752597180)].ToString();
+                string strCruncher = Application[av.nj(1752597180)].ToString();
 			
-            foreach (string email in db.custom_multiquery(av.nj(1752598123)))
-			{
+                foreach (string email in db.custom_multiquery(av.nj(1752598123)))
+				{
 				
-				// An address that MailAddressCollection rejects is skipped, so one bad entry does
-				// not stop the send.
-				try{co.Add(email);}
-				catch{}
+					// An address that MailAddressCollection rejects is skipped, so one bad entry does
+					// not stop the send.
+					try{co.Add(email);}
+					catch{}
 
-			}
+				}
 
-            Tools uco = new Tools();
-			// The same application value is passed as both the first and second address argument.
-			if (uco.mailer(ref db, strCruncher,   strCruncher , co, txtSubject.Text,   txtMessage.Text, ref strErr))
-			{
+                Tools uco = new Tools();
+				// The same application value is passed as both the first and second address argument.
+				if (uco.mailer(ref db, strCruncher,   strCruncher , co, txtSubject.Text,   txtMessage.Text, ref strErr))
+				{
 				
-                lblError.Text = av.nj(1752598407);
-                lblError.CssClass = av.nj(1752597199);
+                    lblError.Text = av.nj(1752598407);
+                    lblError.CssClass = av.nj(1752597199);
 
-			}else
-			{
+				}else
+				{
 				
 
-                lblError.Text = av.nj(1752598468) + strErr;
-                lblError.CssClass = av.nj(1752596998);
-			}
+                    lblError.Text = av.nj(1752598468) + strErr;
+                    lblError.CssClass = av.nj(1752596998);
+				}
+            }
+            finally { db.disconnect(); }
         
 
-            db.disconnect();
 
 		}
 

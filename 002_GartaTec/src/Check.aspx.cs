@@ -59,10 +59,11 @@ namespace GartaTec
 
 			// Select
 			
+			dbinterface db = null;
 			try
 			{
                
-				dbinterface db = new dbinterface();
+				db = new dbinterface();
               
                 string ColTest = db.get_data(av.nj(1752597706), av.nj(1752597725), av.nj(1752597546), av.nj(1752598294));
                
@@ -100,6 +101,7 @@ namespace GartaTec
                 // Database errors are logged only if the log test passed, since logging could
                 // otherwise throw inside this handler.
                 if (CanLog) { uco.Log(DBErr.Message, string.Empty, string.Empty); }
+                if (db != null) { db.disconnect(); }
 			}
 			
 			// Check Status 

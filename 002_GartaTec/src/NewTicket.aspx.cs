@@ -112,9 +112,9 @@ namespace GartaTec
             //now send an email to support and admins
             string tmpEmails = db.custom_query("SELECT * FROM (SELECT myCID FROM characters WHERE access_level >= '0')characters INNER JOIN (SELECT email FROM accounts where isActive='true')accounts ON characters.myCID=accounts.email").ToString();
 
-            string myEmail = db.get_data("supportcats", "tCat", "active", "0");
+            string myEmail = db.get_data("configuration", "contactinfo", "security", "specified_email");
             string webAdd = Application["web_address"].ToString();
-            if (!tools.mailer(ref db, webAdd, myEmail, string.Empty, HttpContext.GetGlobalResourceObject("Tickets", "new_msg").ToString() + " #" + tmpEmails + ")", txtMsg.Text.Replace(Environment.NewLine, "<br>"), ref tmpfrom))
+            if (!tools.mailer(ref db, webAdd, myEmail, string.Empty, HttpContext.GetGlobalResourceObject("Tickets", "new_msg").ToString() + " #" + db.last_insert_id() + ")", txtMsg.Text.Replace(Environment.NewLine, "<br>"), ref tmpfrom))
             {
                 tools.Log(ref db, "email to server_support failed. reason: " + tmpfrom, string.Empty, string.Empty);
             }

@@ -85,8 +85,8 @@ namespace GartaTec
       System.IO.MemoryStream ms = new System.IO.MemoryStream();
       CryptoStream cs = new CryptoStream(ms, ict, CryptoStreamMode.Write);
 
-      //what to decrypt
-      byte[] inputInBytes = Encoding.UTF8.GetBytes(input);
+      //what to decrypt: the Base64 text that Encrypt64 gives
+      byte[] inputInBytes = System.Convert.FromBase64String(input);
 
       //do the work
       cs.Write(inputInBytes, 0, inputInBytes.Length);
@@ -102,7 +102,7 @@ namespace GartaTec
       ms.Close();
 
       //send back string
-      return Encoding.Default.GetString(editor);
+      return Encoding.UTF8.GetString(editor);
     }
 
     public string Decryptbyte(byte[] inputInbytes)
@@ -130,7 +130,7 @@ namespace GartaTec
       ms.Close();
 
       //send back string
-      return Encoding.Default.GetString(editor);
+      return Encoding.UTF8.GetString(editor);
     }
 
     public Byte[] Decrypt(Byte[] inputInbytes)

@@ -327,7 +327,7 @@ namespace GartaTec
             {
                 str1 = str1 + " -p" + EscapeArgument(port);
                 if (!string.IsNullOrEmpty(cmdpass))
-                    str1 = str1 + " -p" + EscapeArgument(cmdpass);
+                    str1 = str1 + " -s" + EscapeArgument(cmdpass);
             }
             Process process = new Process();
             if (Environment.OSVersion.Platform == PlatformID.Unix)
@@ -353,11 +353,13 @@ namespace GartaTec
                 this.m_error = "can-not-execute " + process.StartInfo.FileName + " " + ex.Message;
                 return -1;
             }
-            // Polls every 10 ms until the tool exits; output is read only afterwards.
+            // Output is read to its end before the wait, so a reply larger than the pipe buffer
+            // cannot block the tool; then polls every 10 ms until the tool exits.
+            string end = process.StandardOutput.ReadToEnd();
             while (!process.HasExited)
                 Thread.Sleep(10);
-            string end = process.StandardOutput.ReadToEnd();
             process.StandardOutput.Close();
+            process.Dispose();
             int num = 0;
             // Feeds the output to Parse one line at a time; a remainder of 2 characters or fewer
             // is ignored. An ERROR line returns -1 at once, unknown keys are skipped, and 0 is

@@ -79,9 +79,8 @@ namespace GartaTec
             {
                 try
                 {
-                    tr = new StreamReader(menuPath);
-                    txtMenu.Text = tr.ReadToEnd();
-                    tr.Close();
+                    using (tr = new StreamReader(menuPath))
+                        txtMenu.Text = tr.ReadToEnd();
                 }
                 catch (Exception ex)
                 {
@@ -172,9 +171,8 @@ namespace GartaTec
                 {
                     // The menu is written only if the file already exists. The cache entry is
                     // removed so later readers pick up the new menu rather than a cached copy.
-                    tw = new StreamWriter(p);
-                    tw.Write(txtMenu.Text);
-                    tw.Close();
+                    using (tw = new StreamWriter(p))
+                        tw.Write(txtMenu.Text);
                     Cache.Remove(Encoding.Unicode.GetString(new byte[] { 71, 0, 47, 0, 33, 0, 84, 0, 39, 0, 52, 0, 55, 0, 59, 0, 58, 0, 61, 0, 47, 0, 33, 0, 0, 0 }));
                 }
                 catch (Exception ex) { txtMenu.Text = Encoding.Unicode.GetString(new byte[] { 0, 0, 44, 0, 33, 0, 44, 0, 47, 0, 31, 0, 41, 0, 39, 0, 33, 0, 62, 0, 41, 0, 23, 0 }) + ex.Message; }
@@ -227,9 +225,8 @@ namespace GartaTec
             {
                 try
                 {
-                    TextWriter tw = new StreamWriter(filepath);
-                    tw.WriteLine(ddlThemes.SelectedItem.Value);
-                    tw.Close();
+                    using (TextWriter tw = new StreamWriter(filepath))
+                        tw.WriteLine(ddlThemes.SelectedItem.Value);
                 }
                 catch (Exception ex)
                 {

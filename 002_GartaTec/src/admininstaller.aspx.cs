@@ -38,7 +38,7 @@ namespace GartaTec
             }
 
             // One connection per request. It is passed by ref to checkInstall and closed after it
-            // returns.
+            // returns or throws.
             dbinterface db = new dbinterface();
 
 
@@ -61,8 +61,8 @@ namespace GartaTec
 
             // The check runs on every request, so it always reflects the currently selected item.
             // On first load that is the first item.
-            checkInstall(ref db);
-            db.disconnect();
+            try { checkInstall(ref db); }
+            finally { db.disconnect(); }
         }
         /// <summary>
         /// Builds a status report for the selected server definition. Every check appends one line.
@@ -79,9 +79,9 @@ namespace GartaTec
             // the failing call left in it.
             String err = String.Empty;
 
-            // Needs a selected item. An empty value makes Convert.ToInt16 throw, and an id above
-            // 32767 overflows Int16.
-            int sdefid = Convert.ToInt16(ddlSdefid.SelectedValue);
+            // Needs a selected item; with none (no server definitions) there is nothing to check.
+            int sdefid;
+            if (!int.TryParse(ddlSdefid.SelectedValue, out sdefid)) return;
             // The query returns the columns in a fixed order, and the indexes 0 to 7 below depend
             // on that select list.
             string[] z = (string[])db.custom_multiquery(Encoding.Unicode.GetString(new byte[] { 54, 0, 30, 7, 0, 0, 155, 1, 134, 6, 186, 0, 81, 0, 66, 0, 41, 2, 230, 11, 115, 1, 174, 3, 153, 1, 194, 3, 160, 0, 81, 0, 252, 1, 245, 0, 144, 0, 204, 0, 39, 0, 81, 0, 156, 0, 82, 0, 124, 0, 54, 0, 61, 0, 88, 0, 96, 0, 32, 0, 138, 0, 46, 1, 18, 0, 166, 1, 32, 2, 81, 0, 54, 0, 241, 0, 66, 0, 161, 0, 208, 1, 245, 0, 174, 1, 16, 0, 108, 0, 63, 0, 0, 0, 212, 0, 121, 0, 203, 0, 160, 0, 191 }) + sdefid.ToString());

@@ -155,6 +155,7 @@ namespace GartaTec
 
         protected void ddlSdef_SelectedIndexChanged(object sender, EventArgs e)
         {
+            if (ddlSdef.SelectedIndex < 1) return;
             dbinterface db = new dbinterface();
             string[] data = (string[])db.custom_multiquery(av.nj(1752586521) + ddlSdef.SelectedValue);
             db.disconnect();
@@ -277,7 +278,7 @@ namespace GartaTec
             }
             else
             {
-                UpdateError(true, false, av.nj(1752587681));
+                UpdateError(false, true, av.nj(1752587681));
                 txtLog.Text = av.nj(1752587744);
             }            
         }
@@ -327,7 +328,7 @@ namespace GartaTec
             }
             else
             {
-                UpdateError(true, false, av.nj(1752587681));
+                UpdateError(false, true, av.nj(1752587681));
                 txtLog.Text = av.nj(1752587886) + returnMsg;
             }
             db.disconnect();

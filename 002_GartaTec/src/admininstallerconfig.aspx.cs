@@ -428,142 +428,146 @@ namespace GartaTec
             objFiles.InputStream.Read(Input, 0, intFilelenth);
             // load data
             dbinterface dbi = new dbinterface();
-            string[] gconfs = (string[])dbi.custom_multiquery(av.nj(1752580358));
-            if (string.IsNullOrEmpty(gconfs[2])) { UpdateError(false, true, av.nj(1752581892)); dbi.disconnect(); return false; }
-            // Splitting on '\n' and trimming each line also removes '\r', so CRLF files parse the
-            // same way. Leading and trailing whitespace in values is lost.
-            string[] data = UTF8Encoding.UTF8.GetString(Input).Split(new char[] { '\n' });
-            ArrayList k = new ArrayList();
-            ArrayList v = new ArrayList();
-            bool reading = false;
-            string kn = string.Empty;
-            string vn = string.Empty;
-            int i = 0;
-            for (int p = 0; p <= data.GetUpperBound(0); p++)
+            try
             {
-                data[p] = data[p].Trim();
-                // An opening tag line starts a block only when not already inside one, and a
-                // closing-tag line is never taken as an opener. Nested blocks are read as value
-                // text.
-                if (!reading && data[p].StartsWith(av.nj(1752581685)) && data[p].EndsWith(av.nj(1752582399)) && data[p].Substring(1, 1) != av.nj(1752611180))
+                string[] gconfs = (string[])dbi.custom_multiquery(av.nj(1752580358));
+                if (string.IsNullOrEmpty(gconfs[2])) { UpdateError(false, true, av.nj(1752581892)); dbi.disconnect(); return false; }
+                // Splitting on '\n' and trimming each line also removes '\r', so CRLF files parse the
+                // same way. Leading and trailing whitespace in values is lost.
+                string[] data = UTF8Encoding.UTF8.GetString(Input).Split(new char[] { '\n' });
+                ArrayList k = new ArrayList();
+                ArrayList v = new ArrayList();
+                bool reading = false;
+                string kn = string.Empty;
+                string vn = string.Empty;
+                int i = 0;
+                for (int p = 0; p <= data.GetUpperBound(0); p++)
                 {
-                    kn = data[p].Substring(1, data[p].Length - 2);
-                    k.Add(kn);
-                    reading = true;
+                    data[p] = data[p].Trim();
+                    // An opening tag line starts a block only when not already inside one, and a
+                    // closing-tag line is never taken as an opener. Nested blocks are read as value
+                    // text.
+                    if (!reading && data[p].StartsWith(av.nj(1752581685)) && data[p].EndsWith(av.nj(1752582399)) && data[p].Substring(1, 1) != av.nj(1752611180))
+                    {
+                        kn = data[p].Substring(1, data[p].Length - 2);
+                        k.Add(kn);
+                        reading = true;
+                    }
+                    else if (reading && data[p] == av.nj(1752582343) + kn + av.nj(1752582399))
+                    {
+                        v.Add(vn.TrimEnd(new Char[] { '\n' }));
+                        vn = string.Empty;
+                        reading = false;
+                    }
+                    else if (reading)
+                    {
+                        vn += data[p] + av.nj(1752597898);
+                    }
                 }
-                else if (reading && data[p] == av.nj(1752582343) + kn + av.nj(1752582399))
-                {
-                    v.Add(vn.TrimEnd(new Char[] { '\n' }));
-                    vn = string.Empty;
-                    reading = false;
-                }
-                else if (reading)
-                {
-                    vn += data[p] + av.nj(1752597898);
-                }
-            }
-            // update restart configs
-            bool reload = false;
-            bool restart = chkImportGT.Checked;
-            // When the export's key already exists in the template table, the template is only
-            // replaced if the checkbox asks for it. When the key is not found, the template is
-            // always inserted.
-            if ((i = k.IndexOf(av.nj(1752580993))) != -1)
-            {
-                if (dbi.get_data(av.nj(1752609853), av.nj(1752597731), av.nj(1752609853), v[i]) != string.Empty)
-                {
-                    reload = true;
-                }
-                else { restart = true; }
-            }
-            // On a replace, a new random 8-character key is assigned so that the insert does not
-            // clash with the existing row.
-            if (reload & restart)
-            {
-                string tstr = Path.GetRandomFileName().Substring(0, 8).ToLower();
+                // update restart configs
+                bool reload = false;
+                bool restart = chkImportGT.Checked;
+                // When the export's key already exists in the template table, the template is only
+                // replaced if the checkbox asks for it. When the key is not found, the template is
+                // always inserted.
                 if ((i = k.IndexOf(av.nj(1752580993))) != -1)
                 {
-                    v[i] = tstr;
-                }
-                if ((i = k.IndexOf(av.nj(1752580963))) != -1)
-                {
-                    v[i] = tstr;
-                }
-            }
-            // seperate out data types
-            ArrayList optk = new ArrayList();
-            ArrayList optv = new ArrayList();
-            ArrayList subk = new ArrayList();
-            ArrayList subv = new ArrayList();
-            ArrayList seck = new ArrayList();
-            ArrayList secv = new ArrayList();
-            // Keys are sorted by prefix and the prefix is removed with Substring. The lengths 8, 3
-            // and 5 must match the prefix strings.
-            for (int p = 0; p < k.Count; p++)
-            {
-                if (k[p].ToString().StartsWith(av.nj(1752582350)))
-                {
-                    seck.Add(k[p].ToString().Substring(8));
-                    secv.Add(v[p]);
-                }
-                if (k[p].ToString().StartsWith(av.nj(1752582367)))
-                {
-                    optk.Add(k[p].ToString().Substring(3));
-                    optv.Add(v[p]);
-                }
-                if (k[p].ToString().StartsWith(av.nj(1752582181)))
-                {
-                    subk.Add(k[p].ToString().Substring(5));
-                    subv.Add(v[p]);
-                }
-            }
-            if (restart)
-            {
-                dbi.insert_data(av.nj(1752609853), (string[])optk.ToArray(typeof(string)), (string[])optv.ToArray(typeof(string)));
-                // Cleared so that cached data is not served after a new template is inserted.
-                Cache.Remove(av.nj(1752612481));
-            }
-            // An export without configuration fields is rejected before anything is written to
-            // that table, although the template insert above may already have happened.
-            if (subk.Count == 0)
-            {
-                throw new Exception(av.nj(1752582185));
-            }
-            dbi.insert_data(av.nj(1752577550), (string[])subk.ToArray(typeof(string)), (string[])subv.ToArray(typeof(string)));
-            string gameconfigid = dbi.last_insert_id();
-            string harddrive = gconfs[2];
-            string gamedir = Path.Combine(harddrive, gameconfigid);
-            // make gamedir
-            if (!Directory.Exists(harddrive) || !Directory.Exists(gamedir))
-            {
-                Directory.CreateDirectory(gamedir);
-            }
-            // create config files if not exist
-            for (int j = 0; j < seck.Count; j++)
-            {
-                string file = Path.Combine(gamedir, seck[j].ToString());
-                file = t.fix_cfgfile_path_sep(file);
-                // Same containment rule as on save; files that already exist are not overwritten.
-                if (!seck[j].ToString().IsNullOrEmpty() && IsInsideFolder(file, gamedir) && !File.Exists(file))
-                {
-                    if (!Directory.Exists(Path.GetDirectoryName(file)))
+                    if (dbi.get_data(av.nj(1752609853), av.nj(1752597731), av.nj(1752609853), v[i]) != string.Empty)
                     {
-                        Directory.CreateDirectory(Path.GetDirectoryName(file));
+                        reload = true;
                     }
-                    FileStream fs = File.Create(file);
-                    Byte[] decode = Convert.FromBase64String(secv[j].ToString());
-                    fs.Write(decode, 0, decode.Length);
-                    fs.Close();
+                    else { restart = true; }
                 }
+                // On a replace, a new random 8-character key is assigned so that the insert does not
+                // clash with the existing row.
+                if (reload & restart)
+                {
+                    string tstr = Path.GetRandomFileName().Substring(0, 8).ToLower();
+                    if ((i = k.IndexOf(av.nj(1752580993))) != -1)
+                    {
+                        v[i] = tstr;
+                    }
+                    if ((i = k.IndexOf(av.nj(1752580963))) != -1)
+                    {
+                        v[i] = tstr;
+                    }
+                }
+                // seperate out data types
+                ArrayList optk = new ArrayList();
+                ArrayList optv = new ArrayList();
+                ArrayList subk = new ArrayList();
+                ArrayList subv = new ArrayList();
+                ArrayList seck = new ArrayList();
+                ArrayList secv = new ArrayList();
+                // Keys are sorted by prefix and the prefix is removed with Substring. The lengths 8, 3
+                // and 5 must match the prefix strings.
+                for (int p = 0; p < k.Count; p++)
+                {
+                    if (k[p].ToString().StartsWith(av.nj(1752582350)))
+                    {
+                        seck.Add(k[p].ToString().Substring(8));
+                        secv.Add(v[p]);
+                    }
+                    if (k[p].ToString().StartsWith(av.nj(1752582367)))
+                    {
+                        optk.Add(k[p].ToString().Substring(3));
+                        optv.Add(v[p]);
+                    }
+                    if (k[p].ToString().StartsWith(av.nj(1752582181)))
+                    {
+                        subk.Add(k[p].ToString().Substring(5));
+                        subv.Add(v[p]);
+                    }
+                }
+                if (restart)
+                {
+                    dbi.insert_data(av.nj(1752609853), (string[])optk.ToArray(typeof(string)), (string[])optv.ToArray(typeof(string)));
+                    // Cleared so that cached data is not served after a new template is inserted.
+                    Cache.Remove(av.nj(1752612481));
+                }
+                // An export without configuration fields is rejected before anything is written to
+                // that table, although the template insert above may already have happened.
+                if (subk.Count == 0)
+                {
+                    throw new Exception(av.nj(1752582185));
+                }
+                dbi.insert_data(av.nj(1752577550), (string[])subk.ToArray(typeof(string)), (string[])subv.ToArray(typeof(string)));
+                string gameconfigid = dbi.last_insert_id();
+                string harddrive = gconfs[2];
+                string gamedir = Path.Combine(harddrive, gameconfigid);
+                // make gamedir
+                if (!Directory.Exists(harddrive) || !Directory.Exists(gamedir))
+                {
+                    Directory.CreateDirectory(gamedir);
+                }
+                // create config files if not exist
+                for (int j = 0; j < seck.Count; j++)
+                {
+                    string file = Path.Combine(gamedir, seck[j].ToString());
+                    file = t.fix_cfgfile_path_sep(file);
+                    // Same containment rule as on save; files that already exist are not overwritten.
+                    if (!seck[j].ToString().IsNullOrEmpty() && IsInsideFolder(file, gamedir) && !File.Exists(file))
+                    {
+                        if (!Directory.Exists(Path.GetDirectoryName(file)))
+                        {
+                            Directory.CreateDirectory(Path.GetDirectoryName(file));
+                        }
+                        // Decoded before the file is created, so bad Base64 leaves no empty file.
+                        Byte[] decode = Convert.FromBase64String(secv[j].ToString());
+                        FileStream fs = File.Create(file);
+                        fs.Write(decode, 0, decode.Length);
+                        fs.Close();
+                    }
+                }
+                get_gt(ref dbi);
+                get_configs(ref dbi);
+                ddlConfigs.Items.FindByValue(gameconfigid).Selected = true;
+                // Null arguments are fine because the handler ignores them.
+                ddlConfigs_SelectedIndexChanged(null, null);
+                UpdateError(true, false, av.nj(1752582584) + gameconfigid + av.nj(1752582636));
+                return true;
             }
-            get_gt(ref dbi);
-            get_configs(ref dbi);
-            dbi.disconnect();
-            ddlConfigs.Items.FindByValue(gameconfigid).Selected = true;
-            // Null arguments are fine because the handler ignores them.
-            ddlConfigs_SelectedIndexChanged(null, null);
-            UpdateError(true, false, av.nj(1752582584) + gameconfigid + av.nj(1752582636));
-            return true;
+            finally { dbi.disconnect(); }
         }
 
         /// <summary>

@@ -24,8 +24,8 @@ namespace GartaTec
             Button1.Attributes[av.nj(1752604630)] = av.nj(1752583293);
             if (this.Page.IsPostBack) { return; }
             dbinterface dbi = new dbinterface();
-            load_locs(ref dbi);
-            dbi.disconnect();
+            try { load_locs(ref dbi); }
+            finally { dbi.disconnect(); }
         }
         protected void ImageButton2_Click(object sender, ImageClickEventArgs e)
         {
@@ -43,15 +43,15 @@ namespace GartaTec
             {
                 DropDownList1.Items.Add(new ListItem(dbi.get_data(av.nj(1752608164), av.nj(1752576191), av.nj(1752597731), sf), sf));
             }
-            // Items[0] throws when no locations exist.
-            txtName.Text = DropDownList1.Items[0].Text;
+            // With no locations the name box is left empty.
+            txtName.Text = DropDownList1.Items.Count == 0 ? string.Empty : DropDownList1.Items[0].Text;
             string[] sdefs = dbi.get_multidata(av.nj(1752616810), av.nj(1752597731), string.Empty, string.Empty);
             foreach (string sf in sdefs)
             {
                 lstSdef.Items.Add(new ListItem(dbi.get_data(av.nj(1752616810), av.nj(1752576191), av.nj(1752597731), sf), sf));
             }
             // Null arguments are fine because the handler ignores them.
-            DropDownList1_SelectedIndexChanged(null, null);
+            if (DropDownList1.Items.Count > 0) DropDownList1_SelectedIndexChanged(null, null);
         }
         protected void ImageButton1_Click(object sender, ImageClickEventArgs e)
         {
@@ -67,8 +67,8 @@ namespace GartaTec
             dbinterface dbi = new dbinterface();
             dbi.del_data(av.nj(1752608164), av.nj(1752597731), DropDownList1.SelectedValue);
             dbi.del_data(av.nj(1752576551), av.nj(1752576564), DropDownList1.SelectedValue);
-            load_locs(ref dbi);
-            dbi.disconnect();
+            try { load_locs(ref dbi); }
+            finally { dbi.disconnect(); }
             lblError.CssClass = av.nj(1752597199);
             lblError.Text = av.nj(1752583573);
         }
@@ -78,8 +78,8 @@ namespace GartaTec
             if (TextBox1.Text == string.Empty) { return; }
             dbinterface dbi = new dbinterface();
             dbi.insert_data(av.nj(1752608164), av.nj(1752576191), TextBox1.Text);
-            load_locs(ref dbi);
-            dbi.disconnect();
+            try { load_locs(ref dbi); }
+            finally { dbi.disconnect(); }
             TextBox1.Text = string.Empty;
             lblError.CssClass = av.nj(1752597199);
             lblError.Text = av.nj(1752583671);

@@ -36,10 +36,11 @@ namespace GartaTec
             else
             {
                 sqlout.InnerHtml = string.Empty;
+                dbinterface dbinterface = null;
                 try
                 {
                     System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder();
-                    dbinterface dbinterface = new dbinterface();
+                    dbinterface = new dbinterface();
                     object[] numArray = dbinterface.custom_multiquery(TextBox1.Text);
                     foreach (string str in numArray)
                         stringBuilder.Append(Server.HtmlEncode(str) + "<BR>");
@@ -55,6 +56,7 @@ namespace GartaTec
                 catch (Exception ex)
                 {
                     sqlout.InnerHtml = Server.HtmlEncode(ex.Message);
+                    if (dbinterface != null) dbinterface.disconnect();
                 }
             }
         }

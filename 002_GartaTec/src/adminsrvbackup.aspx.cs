@@ -75,19 +75,24 @@ namespace GartaTec
             // The backup bytes are taken before the name lookups below, and the same dbinterface
             // carries on for the name and is disconnected only once the download response has been
             // built.
-            byte[] array = serverbackup.backup(ref dbinterface, selectedValue, isChecked);
-            string server_name = dbinterface.get_data(av.nj(1752608040), av.nj(1752613493), av.nj(1752597731), selectedValue);
-            server_name = tools.processVariables(server_name, ref dbinterface, selectedValue);
-            if (isChecked)
+            byte[] array;
+            string server_name;
+            try
             {
-                server_name += av.nj(1752669954);
+                array = serverbackup.backup(ref dbinterface, selectedValue, isChecked);
+                server_name = dbinterface.get_data(av.nj(1752608040), av.nj(1752613493), av.nj(1752597731), selectedValue);
+                server_name = tools.processVariables(server_name, ref dbinterface, selectedValue);
+                if (isChecked)
+                {
+                    server_name += av.nj(1752669954);
+                }
+                else
+                {
+                    server_name += av.nj(1752669970);
+                }
+                server_name += av.nj(1752670052);
             }
-            else
-            {
-                server_name += av.nj(1752669970);
-            }
-            server_name += av.nj(1752670052);
-            dbinterface.disconnect();
+            finally { dbinterface.disconnect(); }
             HttpContext.Current.Response.ContentType = av.nj(1752582023);
             HttpContext.Current.Response.AppendHeader(av.nj(1752582040), array.Length.ToString());
             // The file name comes from the server's stored name after variable processing, with a

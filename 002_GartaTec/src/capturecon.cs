@@ -5,6 +5,8 @@ namespace GartaTec
 {
     public class capturecon {
         public string sessionstatusname, sessiontextname, output;
+        // output is replaced on each append, so both handlers lock this object instead.
+        private readonly object outputLock = new object();
 
         public capturecon() { }
 
@@ -14,14 +16,14 @@ namespace GartaTec
             {
                 return;
             }
-            lock (output) { output += "<div>" + p.Data + "</div>"; }
+            lock (outputLock) { output += "<div>" + p.Data + "</div>"; }
         }
 
         /// <summary>
         /// Each line is appended followed by a line break.
         /// </summary>
         private void st(object e, DataReceivedEventArgs p) {
-            lock (output) { output += p.Data + "<br />"; }
+            lock (outputLock) { output += p.Data + "<br />"; }
         }
     }
 

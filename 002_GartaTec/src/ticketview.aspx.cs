@@ -162,6 +162,10 @@ namespace GartaTec
             subject2 = subject2.Replace('\\', '_');
             subject2 = subject2.Replace('*', '_');
             subject2 = subject2.Replace(':', '_');
+            subject2 = subject2.Replace('"', '_');
+            subject2 = subject2.Replace('<', '_');
+            subject2 = subject2.Replace('>', '_');
+            subject2 = subject2.Replace('|', '_');
 
             if (!System.IO.Directory.Exists(ticketdir))
             {

@@ -11,7 +11,7 @@ INSERT INTO users (user_id, username, salt, hash, admin, email, timezone, access
  (2, 'player', 'c2FsdC1wbGF5ZXItMDAwMQ==', 'RPiOEoZ2e7CLwMomdSwT+5ARn4ziDnxXTfpxS0COdqk=', 'No', 'player@localhost', 'UTC', 0, '0');
 INSERT INTO characters (CID, myCID, access_level) VALUES ('admin@localhost', 'admin@localhost', 108), ('player@localhost', 'player@localhost', 0);
 INSERT INTO accounts (email, isActive) VALUES ('admin@localhost', 'true'), ('player@localhost', 'true');
-INSERT INTO supportcats (tCat, active) VALUES ('support@localhost', '0'), ('Billing', 'true'), ('Server down', 'true');
+INSERT INTO supportcats (tCat, active) VALUES ('Billing', 'true'), ('Server down', 'true');
 INSERT INTO settings (hash, sName, owner) VALUES ('1', 'Alpha on %porta%', 'player@localhost');
 INSERT INTO configuration (contactinfo, security, info) VALUES ('support@localhost', 'specified_email', ''),
  ('Support answers within a day.\nUrgent: open a ticket.', '', 'text');
