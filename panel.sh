@@ -1,11 +1,11 @@
 #!/usr/bin/env bash
-# Starts the panel (002_GartaTec) on 127.0.0.1: MariaDB (started here only when not running), a
+# Starts the panel (GartaTec) on 127.0.0.1: MariaDB (started here only when not running), a
 # fresh database loaded from src/App_Data/schema.sql and seed.sql, the Mono FastCGI host and nginx.
 #   ./panel.sh start | stop      (a second "start" first stops what the first one started)
 # Port: GARTATEC_PORT (default 8080); the FastCGI host listens on GARTATEC_FCGI_PORT (default 9091).
 set -euo pipefail
 here=$(cd "$(dirname "$0")" && pwd)
-src="$here/002_GartaTec/src"
+src="$here/GartaTec/src"
 run="$here/run"
 port="${GARTATEC_PORT:-8080}"
 fcgi="${GARTATEC_FCGI_PORT:-9091}"

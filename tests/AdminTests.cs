@@ -39,7 +39,7 @@ namespace Tests
         [Fact]
         public void Complete_move_puts_the_server_on_the_new_definition_and_config()
         {
-            string folder = Path.Combine(Programs.Root, "002_GartaTec/src/App_Data/servers/1");
+            string folder = Path.Combine(Programs.Root, "GartaTec/src/App_Data/servers/1");
             File.Delete(Path.Combine(folder, "mods.cfg"));
             Browser b = new Browser().SignIn("admin", "admin-pass").Get("adminmove.aspx");
             b.Click("ddlServer", b.Name("ddlServer"), "1");

@@ -9,14 +9,14 @@ namespace Tests
         [Fact]
         public void Watches_a_recorded_fakeserver_until_it_ends()
         {
-            using (var server = Programs.Start("001_fakeserver", "fakeserver.exe"))
+            using (var server = Programs.Start("fakeserver", "fakeserver.exe"))
             {
                 server.StandardOutput.ReadLine();
                 Browser admin = new Browser().SignIn("admin", "admin-pass").Get("adminsql.aspx");
                 admin.Click("Button1", admin.Name("TextBox1"), "UPDATE servers SET pid=" + server.Id + " WHERE ID=2");
                 Assert.Contains("Query executed but no records were returned.", admin.Html);
 
-                using (var watcher = Programs.Start("003_peldelor", "peldelor.exe", Browser.BaseUrl, "admin", "admin-pass", "2"))
+                using (var watcher = Programs.Start("peldelor", "peldelor.exe", Browser.BaseUrl, "admin", "admin-pass", "2"))
                 {
                     Assert.Equal("Server is still running", watcher.StandardOutput.ReadLine());
                     server.Kill();
@@ -34,7 +34,7 @@ namespace Tests
         public void Wrong_password_exits_2()
         {
             string output;
-            Assert.Equal(2, Programs.Run("003_peldelor", "peldelor.exe", out output, Browser.BaseUrl, "admin", "wrong", "2"));
+            Assert.Equal(2, Programs.Run("peldelor", "peldelor.exe", out output, Browser.BaseUrl, "admin", "wrong", "2"));
             Assert.Contains("ERROR:  bad user name or password", output);
         }
 
@@ -42,7 +42,7 @@ namespace Tests
         public void Url_where_nothing_listens_exits_2()
         {
             string output;
-            Assert.Equal(2, Programs.Run("003_peldelor", "peldelor.exe", out output, "http://127.0.0.1:9/", "admin", "admin-pass", "2"));
+            Assert.Equal(2, Programs.Run("peldelor", "peldelor.exe", out output, "http://127.0.0.1:9/", "admin", "admin-pass", "2"));
             Assert.Contains("Panel returned an error or no response.", output);
         }
     }

@@ -26,7 +26,7 @@ namespace Tests
         {
             Browser.Sql("UPDATE servers SET pid=0");
             Assert.DoesNotContain("card-title", Report("Unassigned Services"));
-            using (var server = Programs.Start("001_fakeserver", "fakeserver.exe"))
+            using (var server = Programs.Start("fakeserver", "fakeserver.exe"))
             {
                 server.StandardOutput.ReadLine();
                 Browser.Sql("UPDATE servers SET pid=" + server.Id + " WHERE ID=2");
@@ -45,7 +45,7 @@ namespace Tests
         [Fact]
         public void Services_info_shows_a_running_server_and_the_children_of_its_process_id()
         {
-            using (var server = Programs.Start("001_fakeserver", "fakeserver.exe"))
+            using (var server = Programs.Start("fakeserver", "fakeserver.exe"))
             {
                 server.StandardOutput.ReadLine();
                 Browser.Sql("UPDATE servers SET pid=" + server.Id + ", mapaths='" + Process.GetCurrentProcess().Id + "' WHERE ID=1");

@@ -38,7 +38,7 @@ namespace Tests
             Assert.Contains("To: support@localhost", mail);
             Assert.Contains("Subject: New support ticket #" + row.Groups[1].Value + ")", mail);
 
-            string ticketFolder = Path.Combine(Programs.Root, "002_GartaTec/src/App_Data/ticket");
+            string ticketFolder = Path.Combine(Programs.Root, "GartaTec/src/App_Data/ticket");
             admin.Click("btnDel");
             Assert.DoesNotContain("Lag on Alpha?", admin.Html);
             string file = Path.Combine(ticketFolder, row.Groups[1].Value + " - Lag on Alpha_.html");

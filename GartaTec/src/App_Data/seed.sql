@@ -1,4 +1,4 @@
--- Seed rows; the start script sets @webroot to the web root (002_GartaTec/src).
+-- Seed rows; the start script sets @webroot to the web root (GartaTec/src).
 INSERT INTO panelsettings (name, value) VALUES
  ('sitename', 'GartaTec Panel'), ('InitialSetup', 'false'), ('HTTPSRedirection', 'false'), ('HTTPSSitePort', '443'),
  ('ResponsiveSite', 'true'), ('SessionIPBlacklist', ''), ('RENVENIXPresentationMode', 'panel'),
