@@ -77,7 +77,7 @@ namespace GartaTec
             {
                 VentriloStatus.CVentriloClient mClient = stat.m_clientlist[index];
                 // Only clients whose m_cid equals cid belong to this channel.
-                if (!(mClient.m_cid != cid))
+                if (mClient.m_cid == cid)
                 {
                     this.disp += "<td><img src='images/ventrilo.gif'></td>";
                     this.disp += "<td>";
@@ -88,12 +88,11 @@ namespace GartaTec
             }
             if (stat.m_channellist != null)
             {
-                for (int index1 = 0; index1 < stat.m_channellist.Length; ++index1)
+                for (int index = 0; index < stat.m_channellist.Length; ++index)
                 {
-                    if (stat.m_channellist[index1].m_pid == cid)
+                    if (stat.m_channellist[index].m_pid == cid)
                     {
-                        string name1 = stat.m_channellist[index1].m_name;
-                        this.VentriloDisplayEX1(ref stat, name1, stat.m_channellist[index1].m_cid, bgidx + 1);
+                        this.VentriloDisplayEX1(ref stat, stat.m_channellist[index].m_name, stat.m_channellist[index].m_cid, bgidx + 1);
                     }
                 }
             }
@@ -108,15 +107,15 @@ namespace GartaTec
         /// </summary>
         public void StrSplit(string src, string sep, ref string d1, ref string d2)
         {
-            int length = src.IndexOf(sep);
-            if (length == -1)
+            int index = src.IndexOf(sep);
+            if (index == -1)
             {
                 d1 = src;
             }
             else
             {
-                d1 = src.Substring(0, length);
-                d2 = src.Substring(length + 1);
+                d1 = src.Substring(0, index);
+                d2 = src.Substring(index + 1);
             }
         }
 
@@ -146,10 +145,10 @@ namespace GartaTec
         /// </summary>
         public int Parse(string str)
         {
-            int length = str.IndexOf("\n");
+            int index = str.IndexOf("\n");
             // A leading "\n" gives index 0, so such text is not cut.
-            if (length > 0)
-                str = str.Substring(0, length);
+            if (index > 0)
+                str = str.Substring(0, index);
             string res = string.Empty;
             // Strips a trailing "\r" left by CRLF output.
             str = str.TrimEnd();
@@ -214,21 +213,21 @@ namespace GartaTec
                 return 0;
             if (this.StrKey(str, "CHANNEL", ref res))
             {
-                VentriloStatus.CVentriloChannel ventriloChannel1 = new VentriloStatus.CVentriloChannel();
-                ventriloChannel1.Parse(res);
-                VentriloStatus.CVentriloChannel[] ventriloChannelArray1;
+                VentriloStatus.CVentriloChannel channel = new VentriloStatus.CVentriloChannel();
+                channel.Parse(res);
+                VentriloStatus.CVentriloChannel[] channels;
                 if (this.m_channellist != null)
                 {
                     // Each CHANNEL line copies the whole list into a new array one slot longer and
                     // puts the new channel last.
-                    ventriloChannelArray1 = new VentriloStatus.CVentriloChannel[this.m_channellist.Length + 1];
-                    this.m_channellist.CopyTo((Array)ventriloChannelArray1, 0);
+                    channels = new VentriloStatus.CVentriloChannel[this.m_channellist.Length + 1];
+                    this.m_channellist.CopyTo(channels, 0);
                 }
                 else
-                    ventriloChannelArray1 = new VentriloStatus.CVentriloChannel[1];
-                ventriloChannelArray1[ventriloChannelArray1.GetUpperBound(0)] = ventriloChannel1;
-                this.m_channellist = new VentriloStatus.CVentriloChannel[ventriloChannelArray1.Length];
-                ventriloChannelArray1.CopyTo((Array)this.m_channellist, 0);
+                    channels = new VentriloStatus.CVentriloChannel[1];
+                channels[channels.GetUpperBound(0)] = channel;
+                this.m_channellist = new VentriloStatus.CVentriloChannel[channels.Length];
+                channels.CopyTo(this.m_channellist, 0);
                 return 0;
             }
             if (this.StrKey(str, "CLIENTCOUNT", ref this.m_clientcount))
@@ -237,19 +236,19 @@ namespace GartaTec
                 return 0;
             if (this.StrKey(str, "CLIENT", ref res))
             {
-                VentriloStatus.CVentriloClient ventriloClient = new VentriloStatus.CVentriloClient();
-                ventriloClient.Parse(res);
-                VentriloStatus.CVentriloClient[] ventriloClientArray1;
+                VentriloStatus.CVentriloClient client = new VentriloStatus.CVentriloClient();
+                client.Parse(res);
+                VentriloStatus.CVentriloClient[] clients;
                 if (this.m_clientlist != null)
                 {
-                    ventriloClientArray1 = new VentriloStatus.CVentriloClient[this.m_clientlist.Length + 1];
-                    this.m_clientlist.CopyTo((Array)ventriloClientArray1, 0);
+                    clients = new VentriloStatus.CVentriloClient[this.m_clientlist.Length + 1];
+                    this.m_clientlist.CopyTo(clients, 0);
                 }
                 else
-                    ventriloClientArray1 = new VentriloStatus.CVentriloClient[1];
-                ventriloClientArray1[ventriloClientArray1.GetUpperBound(0)] = ventriloClient;
-                this.m_clientlist = new VentriloStatus.CVentriloClient[ventriloClientArray1.Length];
-                ventriloClientArray1.CopyTo((Array)this.m_clientlist, 0);
+                    clients = new VentriloStatus.CVentriloClient[1];
+                clients[clients.GetUpperBound(0)] = client;
+                this.m_clientlist = new VentriloStatus.CVentriloClient[clients.Length];
+                clients.CopyTo(this.m_clientlist, 0);
                 return 0;
             }
             return 1;
@@ -261,13 +260,13 @@ namespace GartaTec
         public VentriloStatus.CVentriloChannel ChannelFind(string cid)
         {
             if (this.m_channellist == null)
-                return (VentriloStatus.CVentriloChannel)null;
+                return null;
             for (int index = 0; index < this.m_channellist.Length; ++index)
             {
                 if (this.m_channellist[index].m_cid == cid)
                     return this.m_channellist[index];
             }
-            return (VentriloStatus.CVentriloChannel)null;
+            return null;
         }
 
         /// <summary>
@@ -321,22 +320,19 @@ namespace GartaTec
         public int Request(string host, string port, string cmdcode, string cmdpass, string path)
         {
             // Switch values are attached directly after the switch letter, with no space.
-            string str1 = "-q -r -t -c" + EscapeArgument(cmdcode) + " -h" + EscapeArgument(host);
+            string arguments = "-q -r -t -c" + EscapeArgument(cmdcode) + " -h" + EscapeArgument(host);
             // cmdpass is added only when port is non-empty.
             if (!string.IsNullOrEmpty(port))
             {
-                str1 = str1 + " -p" + EscapeArgument(port);
+                arguments = arguments + " -p" + EscapeArgument(port);
                 if (!string.IsNullOrEmpty(cmdpass))
-                    str1 = str1 + " -s" + EscapeArgument(cmdpass);
+                    arguments = arguments + " -s" + EscapeArgument(cmdpass);
             }
             Process process = new Process();
-            if (Environment.OSVersion.Platform == PlatformID.Unix)
-                process.StartInfo.FileName = Path.Combine(path, "vutil.exe");
-            else
-                process.StartInfo.FileName = Path.Combine(path, "vutil.exe");
+            process.StartInfo.FileName = Path.Combine(path, "vutil.exe");
             process.StartInfo.UseShellExecute = false;
             process.StartInfo.RedirectStandardOutput = true;
-            process.StartInfo.Arguments = str1;
+            process.StartInfo.Arguments = arguments;
             // Checked before Start so a missing tool gives the fixed code "missing-vutil-exe"
             // instead of an exception message.
             if (!File.Exists(process.StartInfo.FileName))
@@ -355,23 +351,22 @@ namespace GartaTec
             }
             // Output is read to its end before the wait, so a reply larger than the pipe buffer
             // cannot block the tool; then polls every 10 ms until the tool exits.
-            string end = process.StandardOutput.ReadToEnd();
+            string output = process.StandardOutput.ReadToEnd();
             while (!process.HasExited)
                 Thread.Sleep(10);
             process.StandardOutput.Close();
             process.Dispose();
-            int num = 0;
             // Feeds the output to Parse one line at a time; a remainder of 2 characters or fewer
             // is ignored. An ERROR line returns -1 at once, unknown keys are skipped, and 0 is
             // returned otherwise, even when nothing matched.
-            while (end.Length > 2)
+            while (output.Length > 2)
             {
-                num = this.Parse(end);
-                if (num < 0)
-                    return num;
-                int startIndex = end.IndexOf("\n");
+                int result = this.Parse(output);
+                if (result < 0)
+                    return result;
+                int startIndex = output.IndexOf("\n");
                 if (startIndex >= 0)
-                    end = end.Substring(startIndex + 1);
+                    output = output.Substring(startIndex + 1);
                 else
                     break;
             }
