@@ -45,15 +45,15 @@ namespace GartaTec
 
       //get encrypted data
       ms.Position = 0;
-      byte[] editor = new byte[ms.Length];
-      ms.Read(editor, 0, (int)ms.Length);
+      byte[] output = new byte[ms.Length];
+      ms.Read(output, 0, (int)ms.Length);
 
       //housekeeping
       cs.Close();
       ms.Close();
 
       //send back byte array
-      return editor;
+      return output;
     }
 
     //overloaded to accept whatever
@@ -94,15 +94,15 @@ namespace GartaTec
 
       //get decrypted data
       ms.Position = 0;
-      byte[] editor = new byte[ms.Length];
-      ms.Read(editor, 0, (int)ms.Length);
+      byte[] output = new byte[ms.Length];
+      ms.Read(output, 0, (int)ms.Length);
 
       //housekeeping
       cs.Close();
       ms.Close();
 
       //send back string
-      return Encoding.UTF8.GetString(editor);
+      return Encoding.UTF8.GetString(output);
     }
 
     public string Decryptbyte(byte[] inputInbytes)
@@ -122,15 +122,15 @@ namespace GartaTec
 
       //get decrypted data
       ms.Position = 0;
-      byte[] editor = new byte[ms.Length];
-      ms.Read(editor, 0, (int)ms.Length);
+      byte[] output = new byte[ms.Length];
+      ms.Read(output, 0, (int)ms.Length);
 
       //housekeeping
       cs.Close();
       ms.Close();
 
       //send back string
-      return Encoding.UTF8.GetString(editor);
+      return Encoding.UTF8.GetString(output);
     }
 
     public Byte[] Decrypt(Byte[] inputInbytes)
@@ -150,14 +150,14 @@ namespace GartaTec
 
       //get decrypted data
       ms.Position = 0;
-      byte[] editor = new byte[ms.Length];
-      ms.Read(editor, 0, (int)ms.Length);
+      byte[] output = new byte[ms.Length];
+      ms.Read(output, 0, (int)ms.Length);
 
       //housekeeping
       cs.Close();
       ms.Close();
       //send back byte array
-      return editor;
+      return output;
     }
     ////end decryption methods------------
   }//end TripleDES class
@@ -262,11 +262,11 @@ namespace GartaTec
         }
 
       }
-      string StyleSheetPathAndFileName = (String)this.StyleSheet.Attributes["href"] + "/cssers.txt";
+      string StyleSheetPathAndFileName = this.StyleSheet.Attributes["href"] + "/cssers.txt";
       if (this.Application[StyleSheetPathAndFileName] == null)
       {
         this.Application[StyleSheetPathAndFileName] = false;
-        if (System.IO.File.Exists(System.IO.Path.Combine(new String[] { this.MapPath(StyleSheetPathAndFileName) })))
+        if (System.IO.File.Exists(this.MapPath(StyleSheetPathAndFileName)))
         {
           System.IO.TextReader tr = new System.IO.StreamReader(this.MapPath(StyleSheetPathAndFileName));
           String LineFromFile = tr.ReadLine();
