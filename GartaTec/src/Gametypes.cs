@@ -26,7 +26,7 @@ namespace GartaTec
 			{
 				dbinterface ghget = new dbinterface();
 
-				string[] ghstr = (string[])ghget.custom_multiquery("SELECT Name,Nicename FROM `gametypes`");
+				string[] ghstr = ghget.custom_multiquery("SELECT Name,Nicename FROM `gametypes`");
 				
 				ghget.disconnect();
 

@@ -84,7 +84,7 @@ namespace GartaTec
             if (!int.TryParse(ddlSdefid.SelectedValue, out sdefid)) return;
             // The query returns the columns in a fixed order, and the indexes 0 to 7 below depend
             // on that select list.
-            string[] z = (string[])db.custom_multiquery(Encoding.Unicode.GetString(new byte[] { 54, 0, 30, 7, 0, 0, 155, 1, 134, 6, 186, 0, 81, 0, 66, 0, 41, 2, 230, 11, 115, 1, 174, 3, 153, 1, 194, 3, 160, 0, 81, 0, 252, 1, 245, 0, 144, 0, 204, 0, 39, 0, 81, 0, 156, 0, 82, 0, 124, 0, 54, 0, 61, 0, 88, 0, 96, 0, 32, 0, 138, 0, 46, 1, 18, 0, 166, 1, 32, 2, 81, 0, 54, 0, 241, 0, 66, 0, 161, 0, 208, 1, 245, 0, 174, 1, 16, 0, 108, 0, 63, 0, 0, 0, 212, 0, 121, 0, 203, 0, 160, 0, 191 }) + sdefid.ToString());
+            string[] z = db.custom_multiquery(Encoding.Unicode.GetString(new byte[] { 54, 0, 30, 7, 0, 0, 155, 1, 134, 6, 186, 0, 81, 0, 66, 0, 41, 2, 230, 11, 115, 1, 174, 3, 153, 1, 194, 3, 160, 0, 81, 0, 252, 1, 245, 0, 144, 0, 204, 0, 39, 0, 81, 0, 156, 0, 82, 0, 124, 0, 54, 0, 61, 0, 88, 0, 96, 0, 32, 0, 138, 0, 46, 1, 18, 0, 166, 1, 32, 2, 81, 0, 54, 0, 241, 0, 66, 0, 161, 0, 208, 1, 245, 0, 174, 1, 16, 0, 108, 0, 63, 0, 0, 0, 212, 0, 121, 0, 203, 0, 160, 0, 191 }) + sdefid.ToString());
             string game_install_dir = z[0];
             string plugin_dir = z[1];
             string plugin_script_type = z[2];

@@ -50,7 +50,7 @@ namespace GartaTec
             dbinterface db = new dbinterface();
             UpdateDropDowns(ref db);
             ddlUser.Items.Add(av.nj(1752585570));
-            string[] userIDs = (string[])db.custom_multiquery(av.nj(1752585597));
+            string[] userIDs = db.custom_multiquery(av.nj(1752585597));
             foreach (string userA in userIDs)
             {
                 ddlUser.Items.Add(new ListItem(db.get_data(av.nj(1752607064), av.nj(1752597883), av.nj(1752597731), userA), userA));
@@ -67,9 +67,9 @@ namespace GartaTec
             ddlConfigs.Items.Add(av.nj(1752585858));
             ddlInstallerWin.Items.Add(av.nj(1752585858));
             ddlInstallerLin.Items.Add(av.nj(1752585858));
-            string[] gameCfgs = (string[])db.custom_multiquery(av.nj(1752585958));
-            string[] gameInstWin = (string[])db.custom_multiquery(av.nj(1752585939));
-            string[] gameInstLin = (string[])db.custom_multiquery(av.nj(1752585754));
+            string[] gameCfgs = db.custom_multiquery(av.nj(1752585958));
+            string[] gameInstWin = db.custom_multiquery(av.nj(1752585939));
+            string[] gameInstLin = db.custom_multiquery(av.nj(1752585754));
             for (int i = 0; i <= gameCfgs.GetUpperBound(0); i += 2)
             {
                 ddlConfigs.Items.Add(new ListItem(gameCfgs[i + 1], gameCfgs[i]));
@@ -84,10 +84,10 @@ namespace GartaTec
             }
             ddlLocationLoc.Items.Clear();
             ddlLocationLoc.Items.Add(av.nj(1752586146));
-            string[] locIDs = (string[])db.custom_multiquery(av.nj(1752586169));
+            string[] locIDs = db.custom_multiquery(av.nj(1752586169));
             foreach (string lA in locIDs)
             {
-                string[] tempHolder = (string[])db.custom_multiquery(av.nj(1752586219) + lA);
+                string[] tempHolder = db.custom_multiquery(av.nj(1752586219) + lA);
                 // Label, Value
                 ddlLocationLoc.Items.Add(new ListItem(tempHolder[1], tempHolder[0]));
             }
@@ -99,8 +99,8 @@ namespace GartaTec
             lblError.Attributes[av.nj(1752613461)] = string.Empty;
             if (ddlConfigs.SelectedIndex < 1) return;
             dbinterface db = new dbinterface();
-            string[] data = (string[])db.custom_multiquery(av.nj(1752586204) + ddlConfigs.SelectedValue);
-            string[] UsableLocs = (string[])db.custom_multiquery(av.nj(1752586049) + data[2] + av.nj(1752586480));
+            string[] data = db.custom_multiquery(av.nj(1752586204) + ddlConfigs.SelectedValue);
+            string[] UsableLocs = db.custom_multiquery(av.nj(1752586049) + data[2] + av.nj(1752586480));
             ddlLocation.Items.Clear();
             ddlLocation.ClearSelection();
             if (UsableLocs.Length != 0)
@@ -109,7 +109,7 @@ namespace GartaTec
                 ddlLocation.Items.Add(av.nj(1752586146));
                 foreach (string locIDs in UsableLocs)
                 {
-                    string[] tempHolder = (string[])db.custom_multiquery(av.nj(1752586219) + locIDs);
+                    string[] tempHolder = db.custom_multiquery(av.nj(1752586219) + locIDs);
                     // Label, Value
                     ddlLocation.Items.Add(new ListItem(tempHolder[1], tempHolder[0]));
                 }
@@ -133,15 +133,15 @@ namespace GartaTec
             lblError.Attributes[av.nj(1752613461)] = string.Empty;
             if (ddlLocation.SelectedIndex < 1) return;
             dbinterface db = new dbinterface();
-            string[] data = (string[])db.custom_multiquery(av.nj(1752586204) + ddlConfigs.SelectedValue);
-            string[] UsableSdef = (string[])db.custom_multiquery(av.nj(1752586342) + data[2] + av.nj(1752586747) + ddlLocation.SelectedValue);
+            string[] data = db.custom_multiquery(av.nj(1752586204) + ddlConfigs.SelectedValue);
+            string[] UsableSdef = db.custom_multiquery(av.nj(1752586342) + data[2] + av.nj(1752586747) + ddlLocation.SelectedValue);
             ddlSdef.ClearSelection();
             ddlSdef.Items.Clear();
             ddlSdef.Enabled = true;
             ddlSdef.Items.Add(av.nj(1752586696));
             foreach (string sdefID in UsableSdef)
             {
-                string[] tempHolder = (string[])db.custom_multiquery(av.nj(1752586536) + sdefID);
+                string[] tempHolder = db.custom_multiquery(av.nj(1752586536) + sdefID);
                 // Label, Value
                 ddlSdef.Items.Add(new ListItem(tempHolder[1], tempHolder[0]));
             }
@@ -157,7 +157,7 @@ namespace GartaTec
         {
             if (ddlSdef.SelectedIndex < 1) return;
             dbinterface db = new dbinterface();
-            string[] data = (string[])db.custom_multiquery(av.nj(1752586521) + ddlSdef.SelectedValue);
+            string[] data = db.custom_multiquery(av.nj(1752586521) + ddlSdef.SelectedValue);
             db.disconnect();
             ddlInstallLoc.Items.Clear();
             ddlInstallLoc.Items.Add(new ListItem(av.nj(1752586570), av.nj(1752609621)));
@@ -218,7 +218,7 @@ namespace GartaTec
                 if (chkEmail.Checked)
                 {
                     string webpage = Request.Url.AbsoluteUri;
-                    string[] tempA = (string[])db.custom_multiquery(av.nj(1752617161) + ti.publicNewSrvID.ToString());
+                    string[] tempA = db.custom_multiquery(av.nj(1752617161) + ti.publicNewSrvID.ToString());
                     tool.newServerEmail(ref db, ref sret, Convert.ToInt32(ddlUser.SelectedValue), ti.publicNewSrvID, webpage, tempA[0], tempA[1]);
                 }
                 UpdateError(true, false, av.nj(1752587079));

@@ -48,7 +48,7 @@ namespace GartaTec
         {
             ddlGT.Items.Clear();
             ddlGT.Items.Add(av.nj(1752577141));
-            string[] gts = (string[])dbi.custom_multiquery(av.nj(1752588232));
+            string[] gts = dbi.custom_multiquery(av.nj(1752588232));
             // Steps by 3 over the flat array. If the array length is not a multiple of 3, the last
             // row reads past the end and throws.
             for (int ext = 0; ext <= gts.GetUpperBound(0); ext += 3)
@@ -65,7 +65,7 @@ namespace GartaTec
         {
             ddlConfigs.Items.Clear();
             ddlConfigs.Items.Add(av.nj(1752588051));
-            string[] configs = (string[])dbi.custom_multiquery(av.nj(1752585958));
+            string[] configs = dbi.custom_multiquery(av.nj(1752585958));
             for (int ext = 0; ext <= configs.GetUpperBound(0); ext += 2)
             {
                 ddlConfigs.Items.Add(new ListItem(configs[ext + 1] + av.nj(1752613590) + configs[ext] + av.nj(1752596881), configs[ext]));
@@ -87,7 +87,7 @@ namespace GartaTec
             if (ddlConfigs.SelectedIndex == 0) { clear_form(); return; }
             string sel = ddlConfigs.SelectedItem.Value;
             dbinterface dbi = new dbinterface();
-            string[] data = (string[])dbi.custom_multiquery(av.nj(1752588144) + sel);
+            string[] data = dbi.custom_multiquery(av.nj(1752588144) + sel);
             txtDel.Text = data[15];
             txtName.Text = data[0];
             txtTemplate.Text = data[1];
@@ -215,7 +215,7 @@ namespace GartaTec
             data[14] = txtUpdateCacheExeArgs.Text;
             data[15] = txtDel.Text;
             dbi.update_multidata(av.nj(1752577550), fields, data, av.nj(1752597731), sel);
-            string[] gconfs = (string[])dbi.custom_multiquery(av.nj(1752580358));
+            string[] gconfs = dbi.custom_multiquery(av.nj(1752580358));
             dbi.disconnect();
             // gconfs[2] is the base folder and gconfs[0] is the cache root; each configuration
             // gets a subfolder named by its id.
@@ -357,14 +357,14 @@ namespace GartaTec
             // appended.
             sqlstr = sqlstr.TrimEnd(new char[] { ',' });
             sqlstr += av.nj(1752581781) + ddlConfigs.SelectedValue;
-            string[] data = (string[])dbi.custom_multiquery(sqlstr);
+            string[] data = dbi.custom_multiquery(sqlstr);
             string expstr = string.Empty;
             // Relies on the query returning the values in the same order as fields.
             for (int i = 0; i < data.Length; i++)
             {
                 expstr += av.nj(1752581685) + fields[i] + av.nj(1752581693) + data[i] + av.nj(1752581636) + fields[i] + av.nj(1752581642);
             }
-            string[] gconfs = (string[])dbi.custom_multiquery(av.nj(1752580358));
+            string[] gconfs = dbi.custom_multiquery(av.nj(1752580358));
             dbi.disconnect();
             string harddrive = gconfs[2];
             string gamedir = Path.Combine(harddrive, ddlConfigs.SelectedValue);
@@ -430,7 +430,7 @@ namespace GartaTec
             dbinterface dbi = new dbinterface();
             try
             {
-                string[] gconfs = (string[])dbi.custom_multiquery(av.nj(1752580358));
+                string[] gconfs = dbi.custom_multiquery(av.nj(1752580358));
                 if (string.IsNullOrEmpty(gconfs[2])) { UpdateError(false, true, av.nj(1752581892)); dbi.disconnect(); return false; }
                 // Splitting on '\n' and trimming each line also removes '\r', so CRLF files parse the
                 // same way. Leading and trailing whitespace in values is lost.

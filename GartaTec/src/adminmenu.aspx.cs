@@ -62,7 +62,7 @@ namespace GartaTec
             ddlUsers.Items.Add(_var.no_selection);
             ddlGS.Items.Add(_var.no_selection);
             //populate tabel
-            string[] _s = (string[])_dbi.custom_multiquery("select " + dbinterface._s_pkColname + "," + dbinterface._s_snColname + ",serverip,porta from " + dbinterface._s_tableName + " where " + dbinterface._s_maintColname + "=0 order by " + dbinterface._s_snColname);
+            string[] _s = _dbi.custom_multiquery("select " + dbinterface._s_pkColname + "," + dbinterface._s_snColname + ",serverip,porta from " + dbinterface._s_tableName + " where " + dbinterface._s_maintColname + "=0 order by " + dbinterface._s_snColname);
             // Each row from custom_multiquery is flattened into four consecutive strings: the key
             // at _l, the text passed to processVariables at _l+1, and the address and port shown in
             // brackets at _l+2 and _l+3.
@@ -73,7 +73,7 @@ namespace GartaTec
                 ddlServers.Items.Add(new ListItem(_se + " (" + _s[_l + 2] + ":" + _s[_l + 3] + ") - ID# " + _s[_l] + ")", _s[_l]));
             }
             //populate sdef
-            string[] _q = (string[])_dbi.custom_multiquery("select " + dbinterface._sdef_pkColname + "," + dbinterface._sdef_snColName + " from " + dbinterface._sdef_tableName + " order by " + dbinterface._sdef_snColName);
+            string[] _q = _dbi.custom_multiquery("select " + dbinterface._sdef_pkColname + "," + dbinterface._sdef_snColName + " from " + dbinterface._sdef_tableName + " order by " + dbinterface._sdef_snColName);
             // Rows here are pairs of key then name, so the step of 2 must match the two selected
             // columns. If the query returns nothing, GetUpperBound gives -1 and no item is added.
             for (int _l = 0; _l <= _q.GetUpperBound(0); _l = _l + 2)
@@ -81,7 +81,7 @@ namespace GartaTec
                 ddlSdefs.Items.Add(new ListItem(_q[_l + 1] + " (ID# " + _q[_l] + ")", _q[_l]));
             }
             //populate users
-            string[] _uq = (string[])_dbi.custom_multiquery("select " + dbinterface._userTable_pkName + "," + dbinterface._userTable_usernameColname + " from " + dbinterface._userTable_name + " order by " + dbinterface._userTable_usernameColname);
+            string[] _uq = _dbi.custom_multiquery("select " + dbinterface._userTable_pkName + "," + dbinterface._userTable_usernameColname + " from " + dbinterface._userTable_name + " order by " + dbinterface._userTable_usernameColname);
             for (int _l = 0; _l <= _uq.GetUpperBound(0); _l = _l + 2)
             {
                 ddlUsers.Items.Add(new ListItem(_uq[_l + 1] + " (ID# " + _uq[_l] + ")", _uq[_l]));
@@ -99,7 +99,7 @@ namespace GartaTec
             Tools _tools = new Tools(); if (_tools.PanelIsInMaintMode(ref _dbi)) { chkMaint.Checked = true; } else { chkMaint.Checked = false; }
             // The route query also yields key and route pairs. The "(Clear Filters)" item is added
             // before the loop, so it always sits at index 1 just after the prompt.
-            string[] _pq= (string[])_dbi.custom_multiquery("select " + dbinterface._gs_pkColname + "," + dbinterface._gs_routeColname + " from " + dbinterface._gs_tableName + " order by " + dbinterface._gs_routeColname);
+            string[] _pq= _dbi.custom_multiquery("select " + dbinterface._gs_pkColname + "," + dbinterface._gs_routeColname + " from " + dbinterface._gs_tableName + " order by " + dbinterface._gs_routeColname);
             ddlGS.Items.Add(new ListItem("(Clear Filters)", _var.clearsearch));
             for (int _l = 0; _l <= _pq.GetUpperBound(0); _l = _l + 2)
             {

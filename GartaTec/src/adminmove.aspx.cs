@@ -23,7 +23,7 @@ namespace GartaTec
             dbinterface _dbi = new dbinterface();
             // The prompt sits at index 0, and btnInstall_Click treats index 0 as no selection.
             ddlServer.Items.Add("(Select)");
-            foreach (string _st in (string[])_dbi.custom_multiquery("select _uni_pk from _global_variables order by _uni_sn"))
+            foreach (string _st in _dbi.custom_multiquery("select _uni_pk from _global_variables order by _uni_sn"))
             {
                 ddlServer.Items.Add(new ListItem(_tools.processVariables(_dbi.get_data("_global_variables", "_uni_nm", "_uni_pk", _st) + " (ID# " + _st + ") (" + _dbi.get_data("_global_variables", "_uni_lc", "_uni_pk", _st) + ")", ref _dbi, _st), _st));
             }
@@ -98,7 +98,7 @@ namespace GartaTec
             string _s_pk = ddlServer.SelectedValue;
             string _s_def = ddlNewSDef.SelectedValue;
             // The call below reads the server's slots at index 2 and its owner at index 3.
-            string[] _s = (string[])_dbi.custom_multiquery("select "+ dbinterface._s_ftpUsernameColname + "," + dbinterface._s_ftpPasswordColname + ",maxplayers,UserID from " + dbinterface._s_tableName+ " where " + dbinterface._s_pkColname + "=" + _serverpk);
+            string[] _s = _dbi.custom_multiquery("select "+ dbinterface._s_ftpUsernameColname + "," + dbinterface._s_ftpPasswordColname + ",maxplayers,UserID from " + dbinterface._s_tableName+ " where " + dbinterface._s_pkColname + "=" + _serverpk);
             try { _outcome = _installer.installerWithThread(_s_def, ddlCfg.SelectedValue, _s[3], _s[2], false, false,_host, false, System.Convert.ToInt32(_s_pk), Application["maxprocesses"].ToString(), System.Convert.ToInt32(ddlFolder.SelectedValue), true); }
             catch (Exception ear) { _tools.Log(ref _dbi, "Failed to initialize installer: " + ear.Message+ear.StackTrace, string.Empty, string.Empty); }
             if (_outcome) { doStatus(true, false, "Installation has been launched."); } else { doStatus(false, true, "Failed to launch installer. " + _newdrive); }
@@ -113,14 +113,14 @@ namespace GartaTec
             dbinterface _dbi = new dbinterface();
             // The server key goes into the SQL only after the TryParse above has checked it. The
             // returned s[0] is then used as the filter for the category query.
-            string[]s=(string[])_dbi.custom_multiquery("select "+dbinterface._s_sdefColname+ "," + dbinterface._s_maintColname+ " from " + dbinterface._s_tableName+ " where " + dbinterface._s_pkColname+ "=" + _serverpk);
-            string[] _cat = (string[])_dbi.custom_multiquery("select "+dbinterface._cat_pkColname + " from " + dbinterface._cat_tableName+ " where "+dbinterface._cat_sdefColname+ "=" + s[0]);
+            string[]s=_dbi.custom_multiquery("select "+dbinterface._s_sdefColname+ "," + dbinterface._s_maintColname+ " from " + dbinterface._s_tableName+ " where " + dbinterface._s_pkColname+ "=" + _serverpk);
+            string[] _cat = _dbi.custom_multiquery("select "+dbinterface._cat_pkColname + " from " + dbinterface._cat_tableName+ " where "+dbinterface._cat_sdefColname+ "=" + s[0]);
             ddlNewSDef.ClearSelection(); ddlNewSDef.Items.Clear();
             ddlNewSDef.Enabled = true;
             ddlNewSDef.Items.Add("(Select)");
             foreach (string _i in _cat)
             {
-                string[] _u = (string[])_dbi.custom_multiquery("select "+dbinterface._sdef_snColName+","+dbinterface._sdef_pkColname+ " from " + dbinterface._sdef_tableName+ " where " +dbinterface._sdef_pkColname + "=" + _i);
+                string[] _u = _dbi.custom_multiquery("select "+dbinterface._sdef_snColName+","+dbinterface._sdef_pkColname+ " from " + dbinterface._sdef_tableName+ " where " +dbinterface._sdef_pkColname + "=" + _i);
                 // The item shows the name _u[0] and takes the key _u[1] as its value.
                 ddlNewSDef.Items.Add(new ListItem(_u[0] + " (ID# " + _i + ")", _u[1]));
             }
@@ -139,14 +139,14 @@ namespace GartaTec
             ddlCfg.Enabled = true;
             ddlCfg.Items.Add("(Select)");
             dbinterface _dbi = new dbinterface();
-            string[] _s = (string[])_dbi.custom_multiquery("select "+dbinterface._s_pkColname+ "," +dbinterface._s_sdefColname+ ",(select " + dbinterface._sdef_typeColName + " from " + dbinterface._sdef_tableName + " where " + dbinterface._sdef_pkColname + "=" + dbinterface._s_sdefColname + ")," + dbinterface._s_cfgColname+ " from " + dbinterface._s_tableName+ " where " +dbinterface._s_pkColname+ "=" + _serverpk);
+            string[] _s = _dbi.custom_multiquery("select "+dbinterface._s_pkColname+ "," +dbinterface._s_sdefColname+ ",(select " + dbinterface._sdef_typeColName + " from " + dbinterface._sdef_tableName + " where " + dbinterface._sdef_pkColname + "=" + dbinterface._s_sdefColname + ")," + dbinterface._s_cfgColname+ " from " + dbinterface._s_tableName+ " where " +dbinterface._s_pkColname+ "=" + _serverpk);
             string _newdef = _dbi.get_data(dbinterface._sdef_tableName, dbinterface._sdef_typeColName, dbinterface._sdef_pkColname, ddlNewSDef.SelectedValue);
             // _newdef is concatenated inside quotes into the SQL, so the stored type value becomes
             // part of the query text.
-            string[] _i = (string[])_dbi.custom_multiquery("select "+dbinterface._cfg_pkColname+ " from " + dbinterface._cfg_tableName+ " where "+dbinterface._cfg_sdefColname+ "=" + _s[1] + " and " +dbinterface._cfg_typeColname+ "='" + _newdef + "' order by " + dbinterface._cfg_snColname);
+            string[] _i = _dbi.custom_multiquery("select "+dbinterface._cfg_pkColname+ " from " + dbinterface._cfg_tableName+ " where "+dbinterface._cfg_sdefColname+ "=" + _s[1] + " and " +dbinterface._cfg_typeColname+ "='" + _newdef + "' order by " + dbinterface._cfg_snColname);
             foreach (string _x in _i)
             {
-                string[] _c = (string[])_dbi.custom_multiquery("select " + dbinterface._cfg_pkColname + "," + dbinterface._cfg_snColname+ " from " + dbinterface._cfg_tableName+ " where " + dbinterface._cfg_pkColname+ "=" + _x);
+                string[] _c = _dbi.custom_multiquery("select " + dbinterface._cfg_pkColname + "," + dbinterface._cfg_snColname+ " from " + dbinterface._cfg_tableName+ " where " + dbinterface._cfg_pkColname+ "=" + _x);
                 ddlCfg.Items.Add(new ListItem(_c[1] + " (ID# " + _x + ")", _c[0]));
             }
             _dbi.disconnect();

@@ -110,7 +110,7 @@ namespace GartaTec
                 Tools ctools = new Tools();
                 foreach (string to in gsqueryresult)
                 {
-                    string[] clArr = (string[])db.custom_multiquery("SELECT `useruid`, `mapaths`, `lastact`, `server` FROM servers WHERE ID = " + to);
+                    string[] clArr = db.custom_multiquery("SELECT `useruid`, `mapaths`, `lastact`, `server` FROM servers WHERE ID = " + to);
                     //check if is up
                     if (ctools.isrunning(Convert.ToInt32(to), ref db, ref txtConsole) == true)
                     {
@@ -202,7 +202,7 @@ namespace GartaTec
                 {
                     qquery = "SELECT ID, time, serverid, userid, job, arg1, arg2, status, result FROM queue WHERE status != 0 ORDER BY ID DESC";
                 }
-                string[] fileArr = (string[])db.custom_multiquery(qquery);
+                string[] fileArr = db.custom_multiquery(qquery);
                 int i = 9;
                 StringBuilder stackq = new StringBuilder(fileArr.Length * 10);
                 stackq.Append(redstack + "Top 10 Search");
@@ -270,7 +270,7 @@ namespace GartaTec
                 foreach (string to in gsqueryresult)
                 {
                     //get row info
-                    string[] getdet = (string[])db.custom_multiquery("SELECT s.`Status`, s.`userID`, s.`serverip`, s.`porta`, s.`url`, s.`path`, s.`xpath`, s.`hash`, s.`verdesc`, s.`maxplayers`,s.`lastact`, s.`players`,`lastrun`, `instime`, `useroption` FROM servers s WHERE s.`ID` = " + to);
+                    string[] getdet = db.custom_multiquery("SELECT s.`Status`, s.`userID`, s.`serverip`, s.`porta`, s.`url`, s.`path`, s.`xpath`, s.`hash`, s.`verdesc`, s.`maxplayers`,s.`lastact`, s.`players`,`lastrun`, `instime`, `useroption` FROM servers s WHERE s.`ID` = " + to);
                     string id = t.processVariables(getdet[0], ref db, to);
                     string c = t.processVariables(getdet[5], ref db, to);
                     string x = t.processVariables(getdet[6], ref db, to);
@@ -385,7 +385,7 @@ namespace GartaTec
                     string DNCat = "bg-success";
                     Tools.ResourceInfoSDef cproc = t.sdefInfo(to, ref db);
                     int icpu = Convert.ToInt32(Math.Round(cproc.cpu, 0));
-                    string[] getsrvinfo = (string[])db.custom_multiquery("SELECT value FROM servers WHERE id = " + to);
+                    string[] getsrvinfo = db.custom_multiquery("SELECT value FROM servers WHERE id = " + to);
 
                     if (icpu >= 80 & icpu <= 89)
                     {
