@@ -18,8 +18,8 @@ namespace GartaTec
             {
                 Response.Redirect("~/adminlogin.aspx",true);
             }
-            Tools tolsy = new Tools();
-            ClientScript.RegisterClientScriptBlock(this.ToString().GetType(), "editor", tolsy.tiny_mce(new string[] {TextBox1.ClientID}));
+            Tools tools = new Tools();
+            ClientScript.RegisterClientScriptBlock(this.ToString().GetType(), "editor", tools.tiny_mce(new string[] {TextBox1.ClientID}));
 
             if (Application["mode"].ToString() != "admin")
             {
@@ -42,13 +42,13 @@ namespace GartaTec
                 Session["ShowAll"] = null;
             }
 
-            acf();
+            fillTickets();
 
         }
 
-        private void acf()
+        private void fillTickets()
         {
-            Tools tolsy = new Tools();
+            Tools tools = new Tools();
             string sql = "SELECT ticket_id FROM tickets";
             string sqluser = "SELECT ticket_id FROM tickets WHERE createdby = '" + Session["user_id"].ToString().Replace("'", "''") + "';";
             if (Session["ShowAll"] != null)
@@ -96,10 +96,10 @@ namespace GartaTec
                 {
                     tktble.Status = (string)GetGlobalResourceObject("language", "status_closed");
                 }
-                tktble.Date = tolsy.UnixTimeToDateTimeLocal(getdata[2], Session["user_timezone"].ToString()).ToString();
+                tktble.Date = tools.UnixTimeToDateTimeLocal(getdata[2], Session["user_timezone"].ToString()).ToString();
                 tktble.User = getdata[4];
 
-                tktble.OnClick += new TicketTable.TicketTableClick(acf);
+                tktble.OnClick += new TicketTable.TicketTableClick(showTicket);
                 PlaceHolder1.Controls.Add(ctrl);
 
             }
@@ -107,7 +107,7 @@ namespace GartaTec
             tDB.disconnect();
         }
 
-        private void acf(int recn)
+        private void showTicket(int recn)
         {
             dbinterface tDB = new dbinterface();
             TextBox1.Text = tDB.get_data("tickets", "content", "ticket_id", recn);
@@ -152,28 +152,28 @@ namespace GartaTec
 
             dbinterface tDB = new dbinterface();
 
-            string[] data2 = tDB.custom_multiquery("SELECT content,subject FROM tickets WHERE ticket_id = " + Session["TEMPREPLYTICKET"].ToString());
+            string[] data = tDB.custom_multiquery("SELECT content,subject FROM tickets WHERE ticket_id = " + Session["TEMPREPLYTICKET"].ToString());
 
-            string subject = data2[0];
-            string subject2 = data2[1];
-            subject2 = subject2.Replace('?', '_');
-            subject2 = subject2.Replace('!', '_');
-            subject2 = subject2.Replace('/', '_');
-            subject2 = subject2.Replace('\\', '_');
-            subject2 = subject2.Replace('*', '_');
-            subject2 = subject2.Replace(':', '_');
-            subject2 = subject2.Replace('"', '_');
-            subject2 = subject2.Replace('<', '_');
-            subject2 = subject2.Replace('>', '_');
-            subject2 = subject2.Replace('|', '_');
+            string content = data[0];
+            string subject = data[1];
+            subject = subject.Replace('?', '_');
+            subject = subject.Replace('!', '_');
+            subject = subject.Replace('/', '_');
+            subject = subject.Replace('\\', '_');
+            subject = subject.Replace('*', '_');
+            subject = subject.Replace(':', '_');
+            subject = subject.Replace('"', '_');
+            subject = subject.Replace('<', '_');
+            subject = subject.Replace('>', '_');
+            subject = subject.Replace('|', '_');
 
             if (!System.IO.Directory.Exists(ticketdir))
             {
                 System.IO.Directory.CreateDirectory(ticketdir);
             }
 
-            System.IO.TextWriter writer = new System.IO.StreamWriter(System.IO.Path.Combine(ticketdir, Session["TEMPREPLYTICKET"].ToString() + " - " + subject2 + ".html"));
-            writer.Write(subject);
+            System.IO.TextWriter writer = new System.IO.StreamWriter(System.IO.Path.Combine(ticketdir, Session["TEMPREPLYTICKET"].ToString() + " - " + subject + ".html"));
+            writer.Write(content);
             writer.Close();
             tDB.del_data("tickets", "ticket_id", Session["TEMPREPLYTICKET"].ToString());
 
@@ -188,7 +188,7 @@ namespace GartaTec
             btnCancel.Visible = false;
             btnNew2.Visible = true;
             btnDel.Visible = false;
-            acf();
+            fillTickets();
         }
 
         protected void btnCancel_Click1(object sender, EventArgs e)
