@@ -49,10 +49,10 @@ namespace GartaTec
                 Response.Redirect(av.nj(1752604652));
 			}
 
-			Tools uco = new Tools();
+			Tools tools = new Tools();
             // This registers the editor script against txtMessage's client id on every load,
             // postbacks included, so the editor is still attached after each round trip.
-            ClientScript.RegisterStartupScript(this.ToString().GetType(), av.nj(1752604612), uco.tiny_mce(new string[1]{ txtMessage.ClientID }));
+            ClientScript.RegisterStartupScript(this.ToString().GetType(), av.nj(1752604612), tools.tiny_mce(new string[1]{ txtMessage.ClientID }));
             btnDel.Attributes[av.nj(1752604630)] = av.nj(1752597449);
             Button3.Attributes[av.nj(1752604630)] = av.nj(1752597350);
 		    // The list is filled only on the first load. Refilling it on a postback would reset
@@ -141,7 +141,7 @@ namespace GartaTec
 		/// </summary>
 		private void fillnews(ref dbinterface db)
 		{
-			Tools uco = new Tools();
+			Tools tools = new Tools();
 
             int iLimit = int.Parse(db.get_data(av.nj(1752597706), av.nj(1752597725), av.nj(1752597546), av.nj(1752597560)));
             string StrTitleHead = db.get_data(av.nj(1752597706), av.nj(1752597725), av.nj(1752597546), av.nj(1752597525));
@@ -155,18 +155,18 @@ namespace GartaTec
             string StrOut;
 
 
-            foreach (string Query in db.get_multidata(av.nj(1752597662), av.nj(1752597731), string.Empty, string.Empty, string.Empty, string.Empty, av.nj(1752597944), true, iLimit))
+            foreach (string Id in db.get_multidata(av.nj(1752597662), av.nj(1752597731), string.Empty, string.Empty, string.Empty, string.Empty, av.nj(1752597944), true, iLimit))
 			{
                 // The text grows by string concatenation in every pass, so the cost rises with
                 // iLimit times the template size.
-                StrNews = StrNews + StrTitleHead + db.get_data(av.nj(1752597662), av.nj(1752603231), av.nj(1752597731), Query);
+                StrNews = StrNews + StrTitleHead + db.get_data(av.nj(1752597662), av.nj(1752603231), av.nj(1752597731), Id);
                 StrNews = StrNews + StrTitleFoot + av.nj(1752597898);
-                StrNews = StrNews + StrMessageHead + db.get_data(av.nj(1752597662), av.nj(1752597756), av.nj(1752597731), Query).Replace(av.nj(1752597898), av.nj(1752597906));
+                StrNews = StrNews + StrMessageHead + db.get_data(av.nj(1752597662), av.nj(1752597756), av.nj(1752597731), Id).Replace(av.nj(1752597898), av.nj(1752597906));
                 StrNews = StrNews + av.nj(1752597991) + StrInfoHead;
                 // The null-conditional operator turns a null query result into an empty string
                 // instead of a NullReferenceException.
-                StrNews = StrNews + av.nj(1752597992) + db.custom_query(av.nj(1752598014) + Query + av.nj(1752596881))?.ToString();
-                StrNews = StrNews + av.nj(1752597761) + uco.UnixTimeToDateTime(db.get_data(av.nj(1752597662), av.nj(1752597944), av.nj(1752597731), Query)).ToString() + StrDateFoot;
+                StrNews = StrNews + av.nj(1752597992) + db.custom_query(av.nj(1752598014) + Id + av.nj(1752596881))?.ToString();
+                StrNews = StrNews + av.nj(1752597761) + tools.UnixTimeToDateTime(db.get_data(av.nj(1752597662), av.nj(1752597944), av.nj(1752597731), Id)).ToString() + StrDateFoot;
                 StrNews = StrNews + StrFooter + av.nj(1752597898);
 			}
 
@@ -186,7 +186,7 @@ namespace GartaTec
 		protected void btnNew_Click(object sender, System.EventArgs e)
 		{
 
-			Tools uco = new Tools();
+			Tools tools = new Tools();
 
 			dbinterface db= new dbinterface();
 
@@ -194,7 +194,7 @@ namespace GartaTec
             try
             {
                 // The session value must exist, or ToString throws before the insert.
-                db.insert_data(av.nj(1752597662), new string[3] { av.nj(1752597862), av.nj(1752603231), av.nj(1752597865) }, new string[3] { Session[av.nj(1752597883)].ToString(), TextBox1.Text, uco.currentUnixTime().ToString() });
+                db.insert_data(av.nj(1752597662), new string[3] { av.nj(1752597862), av.nj(1752603231), av.nj(1752597865) }, new string[3] { Session[av.nj(1752597883)].ToString(), TextBox1.Text, tools.currentUnixTime().ToString() });
                 // The new item's id is read back through a separate query on the same connection,
                 // right after the insert.
                 fillid = db.custom_query(av.nj(1752597824)).ToString();
@@ -296,23 +296,23 @@ namespace GartaTec
 			
             try
             {
-				System.Net.Mail.MailAddressCollection co = new System.Net.Mail.MailAddressCollection();
+				System.Net.Mail.MailAddressCollection bcc = new System.Net.Mail.MailAddressCollection();
 			
-                string strCruncher = Application[av.nj(1752597180)].ToString();
+                string address = Application[av.nj(1752597180)].ToString();
 			
                 foreach (string email in db.custom_multiquery(av.nj(1752598123)))
 				{
 				
 					// An address that MailAddressCollection rejects is skipped, so one bad entry does
 					// not stop the send.
-					try{co.Add(email);}
+					try{bcc.Add(email);}
 					catch{}
 
 				}
 
-                Tools uco = new Tools();
+                Tools tools = new Tools();
 				// The same application value is passed as both the first and second address argument.
-				if (uco.mailer(ref db, strCruncher,   strCruncher , co, txtSubject.Text,   txtMessage.Text, ref strErr))
+				if (tools.mailer(ref db, address,   address , bcc, txtSubject.Text,   txtMessage.Text, ref strErr))
 				{
 				
                     lblError.Text = av.nj(1752598407);

@@ -25,7 +25,7 @@ namespace GartaTec
 		protected void Page_Load(object sender, System.EventArgs e)
 		{
 			
-			Tools uco = new Tools();
+			Tools tools = new Tools();
 		
 
 			// Default
@@ -100,7 +100,7 @@ namespace GartaTec
 			{
                 // Database errors are logged only if the log test passed, since logging could
                 // otherwise throw inside this handler.
-                if (CanLog) { uco.Log(DBErr.Message, string.Empty, string.Empty); }
+                if (CanLog) { tools.Log(DBErr.Message, string.Empty, string.Empty); }
                 if (db != null) { db.disconnect(); }
 			}
 			
