@@ -1,12 +1,9 @@
 using MashToolsSharp;
 using System;
-using System.CodeDom.Compiler;
-using System.Runtime.CompilerServices;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
-using GartaTec;
 
 namespace GartaTec
 {
@@ -50,19 +47,19 @@ namespace GartaTec
             // The first list item is a fixed entry added before the servers, so the list is never
             // empty.
             ddlServers.Items.Add(new ListItem(av.nj(1752572807), av.nj(1752609621)));
-            dbinterface dbinterface2 = new dbinterface();
+            dbinterface dbinterface = new dbinterface();
             Tools tools = new Tools();
             string server_name = string.Empty;
-            string[] multidata = dbinterface2.get_multidata(av.nj(1752608040), av.nj(1752597731), string.Empty, string.Empty, string.Empty, string.Empty, av.nj(1752597731), false, 0);
+            string[] multidata = dbinterface.get_multidata(av.nj(1752608040), av.nj(1752597731), string.Empty, string.Empty, string.Empty, string.Empty, av.nj(1752597731), false, 0);
             foreach (string value in multidata)
             {
-                server_name = dbinterface2.get_data(av.nj(1752608040), av.nj(1752613493), av.nj(1752597731), value);
-                server_name = tools.processVariables(server_name, ref dbinterface2, value);
+                server_name = dbinterface.get_data(av.nj(1752608040), av.nj(1752613493), av.nj(1752597731), value);
+                server_name = tools.processVariables(server_name, ref dbinterface, value);
                 // Each entry shows the processed name together with its key, and the key alone is
                 // the item value.
                 ddlServers.Items.Add(new ListItem(server_name + av.nj(1752670014) + value + av.nj(1752596881), value));
             }
-            dbinterface2.disconnect();
+            dbinterface.disconnect();
         }
 
         protected void txtBackup_Click(object sender, EventArgs e)
