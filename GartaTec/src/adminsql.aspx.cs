@@ -41,10 +41,10 @@ namespace GartaTec
                 {
                     System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder();
                     dbinterface = new dbinterface();
-                    object[] numArray = dbinterface.custom_multiquery(TextBox1.Text);
-                    foreach (string str in numArray)
+                    object[] values = dbinterface.custom_multiquery(TextBox1.Text);
+                    foreach (string str in values)
                         stringBuilder.Append(Server.HtmlEncode(str) + "<BR>");
-                    if (numArray.Length == 0)
+                    if (values.Length == 0)
                         sqlout.InnerHtml = "Query executed but no records were returned. <BR>";
                     else
                         sqlout.InnerHtml = sqlout.InnerHtml + stringBuilder.ToString();
