@@ -112,7 +112,7 @@ namespace GartaTec
             dbi.disconnect();
             // Runs after the fields are filled so the form shows the normalised paths the save
             // would write.
-            FixUplet();
+            FixUpPaths();
         }
 
         /// <summary>
@@ -120,7 +120,7 @@ namespace GartaTec
         /// and drops blank lines. Path.Combine would treat a rooted path as absolute and ignore the
         /// base folder. For example "\cfg\a.ini" becomes "cfg\a.ini".
         /// </summary>
-        private void FixUplet()
+        private void FixUpPaths()
         {
             string[] lines = txtCfgs.Text.Split(new char[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
             string txt = string.Empty;
@@ -170,7 +170,7 @@ namespace GartaTec
             if (ddlGT.SelectedIndex == 0) { UpdateError(false, true, av.nj(1752580116)); return; }
             // Normalising before the save means the stored config paths and cache folder are
             // relative.
-            FixUplet();
+            FixUpPaths();
             lblError.InnerHtml = string.Empty;
             lblError.Attributes[av.nj(1752613461)] = string.Empty;
             Tools t = new Tools();
