@@ -96,7 +96,7 @@ namespace GartaTec
             ddlSdefs.Enabled = true;
             ddlGS.Enabled = true;
             //set check for maintenance mode
-            Tools _tools = new Tools(); if (_tools.PanelIsInMaintMode(ref _dbi)) { chkMaint.Checked = true; } else { chkMaint.Checked = false; }
+            if (_tls.PanelIsInMaintMode(ref _dbi)) { chkMaint.Checked = true; } else { chkMaint.Checked = false; }
             // The route query also yields key and route pairs. The "(Clear Filters)" item is added
             // before the loop, so it always sits at index 1 just after the prompt.
             string[] _pq= _dbi.custom_multiquery("select " + dbinterface._gs_pkColname + "," + dbinterface._gs_routeColname + " from " + dbinterface._gs_tableName + " order by " + dbinterface._gs_routeColname);

@@ -22,7 +22,7 @@ namespace GartaTec
             Tools _tools = new Tools();
             dbinterface _dbi = new dbinterface();
             // The prompt sits at index 0, and btnInstall_Click treats index 0 as no selection.
-            ddlServer.Items.Add("(Select)");
+            ddlServer.Items.Add(_var.no_selection);
             foreach (string _st in _dbi.custom_multiquery("select _uni_pk from _global_variables order by _uni_sn"))
             {
                 ddlServer.Items.Add(new ListItem(_tools.processVariables(_dbi.get_data("_global_variables", "_uni_nm", "_uni_pk", _st) + " (ID# " + _st + ") (" + _dbi.get_data("_global_variables", "_uni_lc", "_uni_pk", _st) + ")", ref _dbi, _st), _st));
@@ -117,7 +117,7 @@ namespace GartaTec
             string[] _cat = _dbi.custom_multiquery("select "+dbinterface._cat_pkColname + " from " + dbinterface._cat_tableName+ " where "+dbinterface._cat_sdefColname+ "=" + s[0]);
             ddlNewSDef.ClearSelection(); ddlNewSDef.Items.Clear();
             ddlNewSDef.Enabled = true;
-            ddlNewSDef.Items.Add("(Select)");
+            ddlNewSDef.Items.Add(_var.no_selection);
             foreach (string _i in _cat)
             {
                 string[] _u = _dbi.custom_multiquery("select "+dbinterface._sdef_snColName+","+dbinterface._sdef_pkColname+ " from " + dbinterface._sdef_tableName+ " where " +dbinterface._sdef_pkColname + "=" + _i);
@@ -137,7 +137,7 @@ namespace GartaTec
             int _serverpk; if (!int.TryParse(ddlServer.SelectedValue, out _serverpk)) { return; }
             ddlCfg.ClearSelection(); ddlCfg.Items.Clear();
             ddlCfg.Enabled = true;
-            ddlCfg.Items.Add("(Select)");
+            ddlCfg.Items.Add(_var.no_selection);
             dbinterface _dbi = new dbinterface();
             string[] _s = _dbi.custom_multiquery("select "+dbinterface._s_pkColname+ "," +dbinterface._s_sdefColname+ ",(select " + dbinterface._sdef_typeColName + " from " + dbinterface._sdef_tableName + " where " + dbinterface._sdef_pkColname + "=" + dbinterface._s_sdefColname + ")," + dbinterface._s_cfgColname+ " from " + dbinterface._s_tableName+ " where " +dbinterface._s_pkColname+ "=" + _serverpk);
             string _newdef = _dbi.get_data(dbinterface._sdef_tableName, dbinterface._sdef_typeColName, dbinterface._sdef_pkColname, ddlNewSDef.SelectedValue);
