@@ -20,8 +20,8 @@ namespace GartaTec
 		public string[,] getGameTypes()
 		{
 			string outputstr = String.Empty;
-			string[] temparry;
-			string[,] caller;
+			string[] entries;
+			string[,] pairs;
 			if (this.Cache["ghlist"] == null)
 			{
 				dbinterface ghget = new dbinterface();
@@ -39,38 +39,38 @@ namespace GartaTec
 				}
 
 			    // The entry expires eleven hours after insertion, however often it is read.
-			    this.Cache.Insert("ghlist", outputstr, null, System.DateTime.Now.AddHours((11)), System.TimeSpan.Zero);
+			    this.Cache.Insert("ghlist", outputstr, null, System.DateTime.Now.AddHours(11), System.TimeSpan.Zero);
 			}
 
 			outputstr = this.Cache["ghlist"].ToString();
 			// The trailing "\n" leaves one empty last entry. For example, 2 rows give 5 entries,
 			// so the array gets 5/2 = 2 rows and the loop stops before the empty entry.
-			temparry = outputstr.Split(",\n\r".ToCharArray(), StringSplitOptions.None);
-			caller = new string[temparry.Length / 2, 2];
+			entries = outputstr.Split(",\n\r".ToCharArray(), StringSplitOptions.None);
+			pairs = new string[entries.Length / 2, 2];
 
-			for (int counter = 0;counter < temparry.GetUpperBound(0);counter += 2)
+			for (int counter = 0;counter < entries.GetUpperBound(0);counter += 2)
 			{
-				caller[counter / 2, 0] = temparry[counter];
-				caller[counter / 2, 1] = temparry[counter + 1];
+				pairs[counter / 2, 0] = entries[counter];
+				pairs[counter / 2, 1] = entries[counter + 1];
 			}
-			return caller;
+			return pairs;
 		}
 		
 		public string[,] getBuiltinGameTypes()
 		{
-			string[] temparry;
-			string[,] caller;
+			string[] entries;
+			string[,] pairs;
 
 			// Empty entries are dropped here, so the count is even and every pair is copied.
-			temparry = av.nj(1752612563).Split(",\n\r".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
-			caller = new string[temparry.Length / 2, 2];
+			entries = av.nj(1752612563).Split(",\n\r".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+			pairs = new string[entries.Length / 2, 2];
 
-			for (int counter = 0; counter < temparry.GetUpperBound(0);counter += 2)
+			for (int counter = 0; counter < entries.GetUpperBound(0);counter += 2)
 			{
-				caller[counter / 2, 0] = temparry[counter];
-				caller[counter / 2, 1] = temparry[counter + 1];
+				pairs[counter / 2, 0] = entries[counter];
+				pairs[counter / 2, 1] = entries[counter + 1];
 			}
-			return caller;
+			return pairs;
 		}
 	}
 }
