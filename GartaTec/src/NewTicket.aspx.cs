@@ -96,7 +96,7 @@ namespace GartaTec
                 NewInfo(HttpContext.GetGlobalResourceObject("Tickets", "valid_input").ToString());
                 return;
             }
-            string tmpfrom = string.Empty;
+            string mailError = string.Empty;
             string myCID = Session["myCID"].ToString();
             // connect to db
             dbinterface db = new dbinterface();
@@ -114,9 +114,9 @@ namespace GartaTec
 
             string myEmail = db.get_data("configuration", "contactinfo", "security", "specified_email");
             string webAdd = Application["web_address"].ToString();
-            if (!tools.mailer(ref db, webAdd, myEmail, string.Empty, HttpContext.GetGlobalResourceObject("Tickets", "new_msg").ToString() + " #" + db.last_insert_id() + ")", txtMsg.Text.Replace(Environment.NewLine, "<br>"), ref tmpfrom))
+            if (!tools.mailer(ref db, webAdd, myEmail, string.Empty, HttpContext.GetGlobalResourceObject("Tickets", "new_msg").ToString() + " #" + db.last_insert_id() + ")", txtMsg.Text.Replace(Environment.NewLine, "<br>"), ref mailError))
             {
-                tools.Log(ref db, "email to server_support failed. reason: " + tmpfrom, string.Empty, string.Empty);
+                tools.Log(ref db, "email to server_support failed. reason: " + mailError, string.Empty, string.Empty);
             }
             db.disconnect();
             Response.Redirect("default.aspx");
