@@ -30,9 +30,9 @@ namespace GartaTec
             }
             
             dbinterface tDB = new dbinterface();
-            string q = tDB.get_data("users","2facode","user_id",Session["user_id"].ToString());
+            string secret = tDB.get_data("users","2facode","user_id",Session["user_id"].ToString());
             tDB.disconnect();
-            if (!string.IsNullOrEmpty(q))
+            if (!string.IsNullOrEmpty(secret))
             {
                 tfaEnabled = true;
             }
