@@ -107,12 +107,11 @@ namespace GartaTec
                 div1.InnerHtml = redstack + "All Services Info";
                 gsqueryresult = db.custom_multiquery("SELECT s.ID FROM servers s");
                 string txtConsole = string.Empty;
-                Tools ctools = new Tools();
                 foreach (string to in gsqueryresult)
                 {
                     string[] clArr = db.custom_multiquery("SELECT `useruid`, `mapaths`, `lastact`, `server` FROM servers WHERE ID = " + to);
                     //check if is up
-                    if (ctools.isrunning(Convert.ToInt32(to), ref db, ref txtConsole) == true)
+                    if (t.isrunning(Convert.ToInt32(to), ref db, ref txtConsole) == true)
                     {
                         div1.InnerHtml += "</h4></div></div></div></div></div><div class=\"col-md-4\"><div class=\"card\">";
                         getvar = t.processVariables(clArr[0], ref db, to);
@@ -122,7 +121,7 @@ namespace GartaTec
                         div1.InnerHtml += "<br />";
                         div1.InnerHtml += clArr[1];
                         div1.InnerHtml += "<br />";
-                        List<string> chresult = ctools.getChildrenWrapper(ref db, Convert.ToUInt32(clArr[1]), Convert.ToInt32(to), clArr[3]);
+                        List<string> chresult = t.getChildrenWrapper(ref db, Convert.ToUInt32(clArr[1]), Convert.ToInt32(to), clArr[3]);
                         string cms = "<div class='col-lg-4'>";
                         foreach (object cvr in chresult) cms += cvr?.ToString() + ", ";
                         div1.InnerHtml += cms.TrimEnd(',', ' ') + "</div></div></div></div>";
