@@ -110,9 +110,9 @@ namespace GartaTec
 
         public bool mailer(ref dbinterface db, string from, string to, string cc, string subject, string body, ref string error)
         {
-            MailAddressCollection none = new MailAddressCollection();
-            if (!string.IsNullOrEmpty(cc)) none.Add(cc);
-            return send(from, to, none, null, subject, body, ref error);
+            MailAddressCollection copies = new MailAddressCollection();
+            if (!string.IsNullOrEmpty(cc)) copies.Add(cc);
+            return send(from, to, copies, null, subject, body, ref error);
         }
 
         public bool mailer(ref dbinterface db, string from, string to, MailAddressCollection bcc, string subject, string body, ref string error)
