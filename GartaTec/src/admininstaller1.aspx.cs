@@ -51,9 +51,9 @@ namespace GartaTec
             UpdateDropDowns(ref db);
             ddlUser.Items.Add(av.nj(1752585570));
             string[] userIDs = db.custom_multiquery(av.nj(1752585597));
-            foreach (string userA in userIDs)
+            foreach (string userID in userIDs)
             {
-                ddlUser.Items.Add(new ListItem(db.get_data(av.nj(1752607064), av.nj(1752597883), av.nj(1752597731), userA), userA));
+                ddlUser.Items.Add(new ListItem(db.get_data(av.nj(1752607064), av.nj(1752597883), av.nj(1752597731), userID), userID));
             }
             ddlUser.SelectedIndex = 1;
             db.disconnect();
@@ -85,9 +85,9 @@ namespace GartaTec
             ddlLocationLoc.Items.Clear();
             ddlLocationLoc.Items.Add(av.nj(1752586146));
             string[] locIDs = db.custom_multiquery(av.nj(1752586169));
-            foreach (string lA in locIDs)
+            foreach (string locID in locIDs)
             {
-                string[] tempHolder = db.custom_multiquery(av.nj(1752586219) + lA);
+                string[] tempHolder = db.custom_multiquery(av.nj(1752586219) + locID);
                 // Label, Value
                 ddlLocationLoc.Items.Add(new ListItem(tempHolder[1], tempHolder[0]));
             }
@@ -107,9 +107,9 @@ namespace GartaTec
             {
                 ddlLocation.Enabled = true;
                 ddlLocation.Items.Add(av.nj(1752586146));
-                foreach (string locIDs in UsableLocs)
+                foreach (string locID in UsableLocs)
                 {
-                    string[] tempHolder = db.custom_multiquery(av.nj(1752586219) + locIDs);
+                    string[] tempHolder = db.custom_multiquery(av.nj(1752586219) + locID);
                     // Label, Value
                     ddlLocation.Items.Add(new ListItem(tempHolder[1], tempHolder[0]));
                 }
