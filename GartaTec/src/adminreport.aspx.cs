@@ -45,7 +45,7 @@ namespace GartaTec
             object[] gsqueryresult;
             string visit = string.Empty;
             dbinterface db = new dbinterface();
-            const string redstack = "<div class='row'><div class='col-xl-12'><div class='card'><div class='card-header bg-white d-flex justify-content-between'>";
+            const string cardHeader = "<div class='row'><div class='col-xl-12'><div class='card'><div class='card-header bg-white d-flex justify-content-between'>";
             string getvar;
             //find out what is selected
             int rptid = ddlReport.SelectedIndex;
@@ -56,7 +56,7 @@ namespace GartaTec
             }
             else if (rptid == 1)
             {
-                div1.InnerHtml = redstack + "Installed MapleStory Client Versions";
+                div1.InnerHtml = cardHeader + "Installed MapleStory Client Versions";
                 gsqueryresult = db.custom_multiquery("SELECT m.ID FROM mapleversions m");
                 foreach (string ests in gsqueryresult)
                 {
@@ -78,7 +78,7 @@ namespace GartaTec
             }
             else if (rptid == 2)
             {
-                div1.InnerHtml = redstack + "View All Game Services";
+                div1.InnerHtml = cardHeader + "View All Game Services";
                 gsqueryresult = db.custom_multiquery("SELECT s.ID FROM servers s;");
                 foreach (string to in gsqueryresult)
                 {
@@ -104,7 +104,7 @@ namespace GartaTec
             }
             else if (rptid == 3)
             {
-                div1.InnerHtml = redstack + "All Services Info";
+                div1.InnerHtml = cardHeader + "All Services Info";
                 gsqueryresult = db.custom_multiquery("SELECT s.ID FROM servers s");
                 string txtConsole = string.Empty;
                 foreach (string to in gsqueryresult)
@@ -133,7 +133,7 @@ namespace GartaTec
             {
                 string optOn = "<span class=\"badge badge-success\">1</span> ";
                 string optOff = "<span class=\"badge badge-secondary\">0</span> ";
-                div1.InnerHtml = redstack + "Service Channel And Player Count";
+                div1.InnerHtml = cardHeader + "Service Channel And Player Count";
                 gsqueryresult = db.custom_multiquery("SELECT s.ID FROM servers s ORDER BY s.ID");
                 foreach (string to in gsqueryresult)
                 {
@@ -161,7 +161,7 @@ namespace GartaTec
             }
             else if (rptid == 5)
             {
-                div1.InnerHtml = redstack + "Running Services Info";
+                div1.InnerHtml = cardHeader + "Running Services Info";
                 gsqueryresult = db.custom_multiquery("SELECT s.ID FROM servers s");
                 foreach (string to in gsqueryresult)
                 {
@@ -204,7 +204,7 @@ namespace GartaTec
                 string[] fileArr = db.custom_multiquery(qquery);
                 int i = 9;
                 StringBuilder stackq = new StringBuilder(fileArr.Length * 10);
-                stackq.Append(redstack + "Top 10 Search");
+                stackq.Append(cardHeader + "Top 10 Search");
                 for (int x = 0; x < fileArr.Length; x = x + i)
                 {
                     stackq.Append("</h4></div></div></div></div></div><div class=\"col-md-4\"><div class=\"card\">");
@@ -263,7 +263,7 @@ namespace GartaTec
             else if (rptid == 9)
             {
                 div1.InnerHtml = "<pre>";
-                div1.InnerHtml += redstack + "All Services (File Counter View)";
+                div1.InnerHtml += cardHeader + "All Services (File Counter View)";
                 gsqueryresult = db.custom_multiquery("SELECT s.ID FROM servers s WHERE s.userid != 0");
                 string ok = string.Empty;
                 foreach (string to in gsqueryresult)
@@ -447,7 +447,7 @@ namespace GartaTec
             }
             else if (rptid == 11)
             {
-                div1.InnerHtml = redstack + "Loaded Global Packages";
+                div1.InnerHtml = cardHeader + "Loaded Global Packages";
                 gsqueryresult = db.custom_multiquery("SELECT ID, Name, Desc_, BinaryValue  FROM glbdata");
                 for (int x = 0; x < gsqueryresult.Length; x = x + 4)
                 {
